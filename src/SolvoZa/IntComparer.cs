@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+namespace SolvoZa
+{
+	/// <summary>
+	/// Реализует интерфейс IComparer.
+	/// </summary>
+	public class IntComparer : IComparer<int>
+	{
+		private int sign;
+
+		/// <param name="reverse">Указывает следует ли инвертировать порядок сравнения.</param>
+		public IntComparer(bool reverse)
+		{
+			sign = reverse ? -1 : 1;
+		}
+
+		/// <summary>
+		/// Сравнивает два целочисленных значения.
+		/// </summary>
+		/// <param name="x">Первое сравниваемое целочисленное значение.</param>
+		/// <param name="y">Второе сравниваемое целочисленное значение.</param>
+		/// <returns>Разность двух значений с необходимым знаком.</returns>
+		public int Compare(int x, int y)
+		{
+			// Returns y - x, so reverse = false sorts in descending order. For example, Compare(1,
+			// 3) = 2 puts 3 before 1.
+			return sign*(y - x);
+		}
+	}
+}
