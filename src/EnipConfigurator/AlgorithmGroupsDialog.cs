@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using EnipConfigurator.Ied.ExtraSettings;
+using Ied.ExtraSettings;
 namespace EnipConfigurator {
 	public class AlgorithmGroupsDialog:Form {
 		

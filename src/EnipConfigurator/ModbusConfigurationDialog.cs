@@ -34,7 +34,7 @@ namespace EnipConfigurator
 		private NumericUpDown nudMeasurementDataStartingAddress;
 		private Label label1;
 		private Panel panel2;
-		private LordaBex lvMeasurementRegisters;
+		private EsListView lvMeasurementRegisters;
 		private ColumnHeader columnHeader1;
 		private ColumnHeader columnHeader2;
 		private ColumnHeader columnHeader3;
@@ -43,7 +43,7 @@ namespace EnipConfigurator
 		private TabPage tabPage1;
 		private TabPage tabPage2;
 		private Panel panel4;
-		private LordaBex lvDiscreteRegisters;
+		private EsListView lvDiscreteRegisters;
 		private ColumnHeader columnHeader5;
 		private ColumnHeader columnHeader6;
 		private ColumnHeader columnHeader8;
@@ -685,7 +685,7 @@ namespace EnipConfigurator
 			this.nudMeasurementDataStartingAddress = new System.Windows.Forms.NumericUpDown();
 			this.label1 = new System.Windows.Forms.Label();
 			this.panel2 = new System.Windows.Forms.Panel();
-			this.lvMeasurementRegisters = new SolvoZa.LordaBex();
+			this.lvMeasurementRegisters = new SolvoZa.EsListView();
 			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
@@ -702,7 +702,7 @@ namespace EnipConfigurator
 			this.tabPage1 = new System.Windows.Forms.TabPage();
 			this.tabPage2 = new System.Windows.Forms.TabPage();
 			this.panel4 = new System.Windows.Forms.Panel();
-			this.lvDiscreteRegisters = new SolvoZa.LordaBex();
+			this.lvDiscreteRegisters = new SolvoZa.EsListView();
 			this.columnHeader5 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader6 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader8 = new System.Windows.Forms.ColumnHeader();

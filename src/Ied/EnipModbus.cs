@@ -933,11 +933,11 @@ namespace Ied
                     }
                     else if (register.Definition.PhysicalMeaning == PhysicalMeaning.TimeStampWMilliseconds)
                     {
-                        quantity.Value = SolvoZa.DorraLin.FromUnix(ModbusBitConverter.ToUInt32(data, offset), ModbusBitConverter.ToUInt16(data, offset + 4));
+                        quantity.Value = SolvoZa.EsDateTime.FromUnix(ModbusBitConverter.ToUInt32(data, offset), ModbusBitConverter.ToUInt16(data, offset + 4));
                     }
                     else if (register.Definition.PhysicalMeaning == PhysicalMeaning.TimeStamp)
                     {
-                        quantity.Value = SolvoZa.DorraLin.FromUnix(ModbusBitConverter.ToUInt32(data, offset));
+                        quantity.Value = SolvoZa.EsDateTime.FromUnix(ModbusBitConverter.ToUInt32(data, offset));
                     }
                     else if (register.Type == typeof(float))
                     {

@@ -317,7 +317,7 @@ namespace Ied
 			// The exact type is compared, so a subclass of EnipService104 would not be switched to
 			// hex receive mode.
 			if (transport.GetType() == typeof(EnipService104))
-				((EnipService104)transport).SetReceiveMode(EnipService_104.TransmissionMode.Hex);
+				((EnipService104)transport).SetReceiveMode(8);
 
 			hexPosition = 0;
 			sentPacketType = SentPacketType.HexDataReadRequest;
@@ -394,7 +394,7 @@ namespace Ied
       // Only the send direction is switched to hex mode for writing, as ReadHex switches the
       // receive direction.
       if (transport.GetType() == typeof(EnipService104))
-				((EnipService104)transport).SetSendMode(EnipService_104.TransmissionMode.Hex);
+				((EnipService104)transport).SetSendMode(8);
       
 			_hexLines = hexLines;
 			hexPosition = 0;

@@ -161,6 +161,8 @@ namespace Ied.ExtraSettings
                 this.GlobalBitSettings = settings.GlobalBitSettings;
                 this.ClientBitSettings = settings.ClientBitSettings;
                 this.Iec104Settings = settings.Iec104Settings;
+                // The board version fixes the layout these settings are saved in.
+                this.EnipVersion = settings.EnipVersion;
             }
             // Only the text is copied, so this instance keeps its own ExtraInfo object.
             this.ExtraInfo.Text = settings.ExtraInfo.Text;
@@ -318,6 +320,9 @@ namespace Ied.ExtraSettings
 
                 return;
             }
+            // Files without the board version or the info text keep the current ones.
+            if (reader["EnipVersion"] != null) this.EnipVersion = (EnipTopBoardVersion)int.Parse(reader["EnipVersion"]) ?? this.EnipVersion;
+            if (reader["Info"] != null) this.ExtraInfo.Text = reader["Info"];
             // Parsing is strictly positional: each Read and ReadEndElement must match one start or
             // end tag written by WriteXml, so adding or moving an element on one side needs the
             // same change on the other.
@@ -364,11 +369,11 @@ namespace Ied.ExtraSettings
                 reader.Read();
             }
 
-            // Only the two time flags are read; EnableEthernetPortReservation is written but left
-            // unchanged on read.
+            // EnableEthernetPortReservation is optional; without it the current value is kept.
             reader.MoveToContent();
             this.GlobalBitSettings.UseLocalTime.Value = bool.Parse(reader["UseLocalTime"]);
             this.GlobalBitSettings.UseLocalTimeSynchronization.Value = bool.Parse(reader["UseLocalTimeSync"]);
+            if (reader["EnableEthernetPortReservation"] != null) this.GlobalBitSettings.EnableEthernetPortReservation.Value = bool.Parse(reader["EnableEthernetPortReservation"]);
             reader.Read();
 
             for (int i = 0; i < this.ClientAlgorithmSettings.Count; i++)
@@ -439,6 +444,8 @@ namespace Ied.ExtraSettings
             {
                 writer.WriteAttributeString("Version", version.ToString());
             }
+            writer.WriteAttributeString("EnipVersion", this.EnipVersion.Number.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("Info", this.ExtraInfo.Text);
 
             writer.WriteStartElement("Coefficients");
             writer.WriteStartElement("Current");
@@ -512,7 +519,7 @@ namespace Ied.ExtraSettings
                     // string such as 1010 for four bit settings.
                     writer.WriteStartAttribute("Groups");
                     
-                    foreach (var bitSetting in alg.BitSettings)
+                    foreach (BitSetting bitSetting in alg.BitSettings)
                     {
                         // Writes 1 only when the value is true; false and any other value both
                         // give 0.
@@ -778,7 +785,7 @@ namespace Ied.ExtraSettings
                     writer.WriteStartElement("Groups");
                     writer.WriteStartAttribute("Value");
                     
-                    foreach (var bitSetting in setting.BitSettings)
+                    foreach (BitSetting bitSetting in setting.BitSettings)
                     {
                         writer.WriteValue(bitSetting.Value==true?1:0);
                     }

@@ -121,13 +121,13 @@ namespace Ied.ExtraSettings
                     IExtraSettings.Add(connSett);
                 }
             }
-            IniLines.Add(new IniLine(IExtraSettings.Count, ";Полная длина строки 256 байт"));
-            IExtraSettings.Add(extraSettings.ExtraInfo);
-            // The 6-byte placeholder keeps the first board's layout. Its GetIniString result is
-            // not shown in the INI format the reader expects, so the reader counts Settings lines
-            // by position.
+            // The 6-byte placeholder keeps the first board's layout, a gap before ExtraInfo as
+            // ReadHexLines expects. In the INI file it is a line of zeros with an empty name, which
+            // the reader takes in its turn.
             if (_enipVersion == EnipTopBoardVersion.First) // для обратной совместимости
                 IExtraSettings.Add(new ConnectionSetting("", "", 6));
+            IniLines.Add(new IniLine(IExtraSettings.Count, ";Полная длина строки 256 байт"));
+            IExtraSettings.Add(extraSettings.ExtraInfo);
             // ErrCounter в бинарнике не записывается
             IniLines.Add(new IniLine(IExtraSettings.Count, ";Aдрес модбаса, циклическая передача (0 или 1), линейное напряжение (0 или 1), скорость, коэффициент по напряжению, коэффициент по току"));
             extraSettings.ModbusSettings.Version = _enipVersion;
@@ -441,13 +441,9 @@ namespace Ied.ExtraSettings
 
             int lineCounter = 0; // счетчик строк файла
             int iniVersion = -1; 
-            int xCounter = 0;
             int paramCounter = 0;
-            // For the first board there are no bit sections, so the algorithm sections are 3..5
-            // and the aperture sections start at 6. Later boards insert GlobalBitSettings and
-            // three socket bit sections, which moves these indices to 7 and 10.
-            int algIndex = 3; // для обратной совместимости
-            int apertureIndex = 6;
+            // The settings in the order WriteIniFile writes their lines for the file's version.
+            List<IExtraSetting> iniSettings = null;
             string currentSection = string.Empty;
             // Every error path closes the reader before throwing, because no using block or
             // finally guards it here.
@@ -504,13 +500,9 @@ namespace Ied.ExtraSettings
                                 }
                             }
                             // iniVersion counts section headers, not a version. 0 is Init, 1 is
-                            // Common and 2 is Settings. From 3 on it is GlobalBitSettings, then
-                            // the socket bit sections, then the algorithm sections starting at
-                            // algIndex, then the aperture sections starting at apertureIndex. The
-                            // order of sections in the file is therefore binding, and their names
-                            // are not checked.
+                            // Common and 2 is Settings; the sections after it are not told apart,
+                            // and their names are not checked.
                             ++iniVersion;
-                            xCounter = 0;
                         }
                         else // строка параметра
                         {
@@ -561,112 +553,54 @@ namespace Ied.ExtraSettings
                                         iniFile.Close();
                                         throw new UnknownExtraSettingsVersionException("Неизвестная версия конфигурации");
                                     }
-                                    if(_enipVersion > EnipTopBoardVersion.First)
-                                    {
-                                        algIndex = 7;
-                                        apertureIndex = 10;
-                                    }
                                 }
                             }
                             else if (iniVersion > 1)
                             {
-                                // Every parameter line from the Settings section on is counted.
-                                // The total must match IniParametersCount of the board, so a
-                                // missing or extra line is rejected at the end even when each
-                                // value parsed.
-                                ++paramCounter;
-                                if (iniVersion == 2) // Settings
+                                // From the Settings section on, the parameter lines are taken in
+                                // order by the settings WriteIniFile writes lines for, so a line
+                                // too many or too few is rejected.
+                                if (iniSettings == null)
                                 {
-                                    if (xCounter < extraSettings.ConnectionSettings.Count)
-                                    {
-                                        try
-                                        {
-                                            extraSettings.ConnectionSettings[xCounter++].SetValue(formatted);
-                                        }
-                                        catch(ArgumentException argExc)
-                                        {
-                                            iniFile.Close();
-                                            throw new FormatException(string.Format("Неверный формат параметра {0} (раздел: {1}, строка: {2})",
-                                                paramName, currentSection, lineCounter), argExc);
-                                        }
-                                    }
-                                    else if (++xCounter == 8)
-                                    {
-                                        // ExtraInfo takes the unfiltered text after '=' so that
-                                        // spaces and letters survive.
-                                        extraSettings.ExtraInfo.SetValue(paramValue);
-                                    }
-                                    else if (xCounter == 9)
-                                    {
-                                        try
-                                        {
-                                            extraSettings.ModbusSettings.SetValue(formatted);
-                                        }
-                                        catch (ArgumentException argExc)
-                                        {
-                                            iniFile.Close();
-                                            throw new FormatException(string.Format("Неверный формат параметра {0} (раздел: {1}, строка: {2})",
-                                                paramName, currentSection, lineCounter), argExc);
-                                        }
-                                    }
+                                    extraSettings.EnipVersion = _enipVersion;
+                                    iniSettings = new HexIniConverter(extraSettings).IExtraSettings.FindAll(item => !(item is BitArraySetting)
+                                        && !(item is BitSetting && string.IsNullOrEmpty(((BitSetting)item).IniName)));
                                 }
-                                else if (_enipVersion > EnipTopBoardVersion.First && iniVersion == 3) // GlobalBitSettings
+                                // ExtraInfo writes its length on a line of its own; only the text
+                                // is read.
+                                if (paramName == extraSettings.ExtraInfo.IniName + "Length")
+                                    continue;
+                                if (paramCounter == iniSettings.Count)
                                 {
-                                    if (xCounter == 0)
-                                    {
-                                        extraSettings.GlobalBitSettings.UseLocalTime.SetValue(formatted);
-                                    }
-                                    else if (xCounter == 1)
-                                    {
-                                        extraSettings.GlobalBitSettings.UseLocalTimeSynchronization.SetValue(formatted);
-                                        // The INI file carries a single synchronisation line,
-                                        // written by GlobalBitSettings, while two values are read
-                                        // here. The second read is taken back out of the count so
-                                        // the total matches IniParametersCount.
-                                        --paramCounter; // параметр UseLocalTimeSynchronization не является параметром ini-файла
-                                    }
-                                    ++xCounter;
+                                    iniFile.Close();
+                                    throw new IndexOutOfRangeException(
+                                        string.Format("Количество параметров в разделе {0} превышает установленное значение", currentSection));
                                 }
-                                else if (_enipVersion > EnipTopBoardVersion.First && iniVersion < algIndex) // BitSettings
+                                IExtraSetting setting = iniSettings[paramCounter++];
+                                try
                                 {
-                                    // Bit sections start at header index 4, so subtracting 4 gives
-                                    // the socket number counted from zero.
-                                    if (extraSettings.ClientBitSettings[iniVersion - 4].Length <= xCounter)
-                                    {
-                                        iniFile.Close();
-                                        throw new IndexOutOfRangeException(
-                                            string.Format("Количество параметров в разделе {0} превышает установленное значение", currentSection));
-                                    }
-                                    extraSettings.ClientBitSettings[iniVersion - 4][xCounter++].SetValue(formatted);
+                                    // ExtraInfo takes the unfiltered text after '=' so that
+                                    // spaces and letters survive.
+                                    if (setting is ExtraInfo)
+                                        ((ExtraInfo)setting).SetValue(paramValue);
+                                    else if (setting is ConnectionSetting)
+                                        ((ConnectionSetting)setting).SetValue(formatted);
+                                    else if (setting is ModbusSettings)
+                                        ((ModbusSettings)setting).SetValue(formatted);
+                                    else if (setting is Iec104Settings)
+                                        ((Iec104Settings)setting).SetValue(formatted);
+                                    else if (setting is BitSetting)
+                                        ((BitSetting)setting).SetValue(formatted);
+                                    else if (setting is AlgorithmSetting)
+                                        ((AlgorithmSetting)setting).SetValue(formatted);
+                                    else if (setting is Aperture)
+                                        ((Aperture)setting).SetValue(formatted);
                                 }
-                                else if (iniVersion >= algIndex && iniVersion < apertureIndex) // AlgorithmSettings
+                                catch (ArgumentException argExc)
                                 {
-                                    if (extraSettings.ClientAlgorithmSettings[iniVersion - algIndex].Length <= xCounter)
-                                    {
-                                        iniFile.Close();
-                                        throw new IndexOutOfRangeException(
-                                            string.Format("Количество параметров в разделе {0} превышает установленное значение", currentSection));
-                                    }
-                                    try
-                                    {
-                                        extraSettings.ClientAlgorithmSettings[iniVersion - algIndex][xCounter++].SetValue(formatted);
-                                    }
-                                    catch (ArgumentException argExc)
-                                    {
-                                        iniFile.Close();
-                                        throw new FormatException(string.Format("Неверный формат параметра {0} (раздел: {1}, строка: {2})",
-                                            paramName, currentSection, lineCounter), argExc);
-                                    }
-                                }
-                                else if (iniVersion >= apertureIndex) // Aperture
-                                {
-                                    if (extraSettings.ClientAlgorithmSettings[iniVersion - apertureIndex].Length <= xCounter)
-                                    {
-                                        iniFile.Close();
-                                        throw new IndexOutOfRangeException(
-                                            string.Format("Количество параметров в разделе {0} превышает установленное значение", currentSection));
-                                    }
-                                    extraSettings.ClientAlgorithmSettings[iniVersion - apertureIndex][xCounter++].Aperture.SetValue(formatted);
+                                    iniFile.Close();
+                                    throw new FormatException(string.Format("Неверный формат параметра {0} (раздел: {1}, строка: {2})",
+                                        paramName, currentSection, lineCounter), argExc);
                                 }
                             }
                         }
@@ -676,8 +610,11 @@ namespace Ied.ExtraSettings
             iniFile.Close();
 
             // The file is closed before this check, so the exception here leaves no reader open.
-            if(paramCounter != _enipVersion.IniParametersCount)
+            if (iniSettings == null || paramCounter != iniSettings.Count)
                 throw new Exception("Неверное количество параметров в файле конфигурации");
+            // SchM120 writes its two ASDU addresses from a copy (see the constructor).
+            if (_enipVersion == EnipTopBoardVersion.SchM120)
+                Array.Copy(((ConnectionSetting)iniSettings[3]).Value, extraSettings.ClientAsduAddresses.Value, 2);
 
             return extraSettings;
         }
@@ -823,18 +760,6 @@ namespace Ied.ExtraSettings
             byte[] bytes = null;
             int byteCounter = 0;
 
-            // The socket count is chosen from the constructor's version before the image is read,
-            // so it may not match the version found in the file.
-            int socketsCount = extraSettings.ClientAlgorithmSettings.Count;
-            if (_enipVersion == EnipTopBoardVersion.SchM120)
-            {
-                socketsCount = 2;
-            }
-            else if (_enipVersion < EnipTopBoardVersion.Monster)
-            {
-                socketsCount = 3;
-            }
-
             foreach (string line in lines)
             {
                 if (line[0] == ':')
@@ -919,6 +844,18 @@ namespace Ied.ExtraSettings
             // parsed with trailing zeros.
             if (bytes == null || byteCounter != bytes.Length)
                 throw new InvalidExtraSettingsFileFormatException("Данный файл не соответствует формату hex");
+
+            // The layout, the socket count among it, follows the version found in the file.
+            extraSettings.EnipVersion = _enipVersion;
+            int socketsCount = extraSettings.ClientAlgorithmSettings.Count;
+            if (_enipVersion == EnipTopBoardVersion.SchM120)
+            {
+                socketsCount = 2;
+            }
+            else if (_enipVersion < EnipTopBoardVersion.Monster)
+            {
+                socketsCount = 3;
+            }
 
             // The first 8 bytes hold the board number and date, so the settings start at offset 8.
             byteCounter = 8;

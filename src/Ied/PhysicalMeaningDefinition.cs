@@ -1,4 +1,4 @@
-namespace EnipConfigurator.Ied {
+namespace Ied {
 	/// <summary>
 	/// Describes a physical meaning by display name, short name and unit; instances are built only
 	/// inside this assembly.

@@ -7,9 +7,7 @@ using System.Xml.Serialization;
 
 using SolvoZa;
 
-using EnipConfigurator.Ied;
-
-namespace EnipConfigurator.PC {
+namespace Ied {
 	/// <summary>
 	/// Ordered list of ComObject entries in which each object's Index is kept equal to its position
 	/// in the list.
@@ -67,12 +65,12 @@ namespace EnipConfigurator.PC {
 			// be read; a missing attribute converts to 0.
 			int version = Convert.ToInt32(reader["Version"]);
 			reader.Read();
-			// Both ComObject and ECObject element names are accepted. Objects loaded here are
-			// added directly, bypassing Add, so their Index is not set here.
+			// Both ComObject and ECObject element names are accepted. Objects are added through
+			// Add, which sets their Index.
 			while (reader.MoveToContent() == XmlNodeType.Element && (reader.Name == "ComObject" || reader.Name == "ECObject")) {
 				ComObject obj = new ComObject();
 				obj.ReadXml(reader, version);
-				objects.Add(obj);
+				Add(obj);
 			}
 			reader.ReadEndElement();
 		}

@@ -1,10 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Threading;
 
-using EnipConfigurator.UsbHid;
+using UsbHid;
 
-namespace EnipConfigurator.PC {
+namespace Ied {
 	/// <summary>
 	/// USB transport for the service. Each send runs on its own thread, and the reply arrives
 	/// through DataReceived on that thread, not on the UI thread.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 
-namespace EnipConfigurator.Ied {
+namespace Ied {
 	/// <summary>
 	/// Holds one snapshot of meter readings as Quantity objects plus the fixed set of discrete
 	/// inputs and outputs; the inherited items array drives iteration.

@@ -1,8 +1,6 @@
 using System;
 
-using EnipConfigurator.Ied;
-
-namespace EnipConfigurator.PC {
+namespace Ied {
     public class EnipServicePhysicalEventArgs : EventArgs {
 
         public byte[] Data { get; private set; }

@@ -1,0 +1,4 @@
+namespace SolvoZa
+{
+	public delegate void BoolCallback(bool value);
+}

@@ -1,0 +1,8 @@
+namespace SolvoZa
+{
+	public enum ListViewItemAction
+	{
+		Move,
+		Copy
+	}
+}

@@ -1,0 +1,8 @@
+namespace SolvoZa
+{
+	public enum ListViewItemMoveDirection
+	{
+		Up,
+		Down
+	}
+}

@@ -1,0 +1,13 @@
+namespace SolvoZa
+{
+	/// <summary>
+	/// The icon before a balloon's title. The values are those of ToolTipIcon.
+	/// </summary>
+	public enum TooltipIcon
+	{
+		None,
+		Info,
+		Warning,
+		Error
+	}
+}

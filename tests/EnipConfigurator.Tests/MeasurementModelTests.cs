@@ -1,0 +1,46 @@
+using System;
+using System.Linq;
+using Ied;
+using Xunit;
+
+namespace EnipConfigurator.Tests {
+	public class MeasurementModelTests {
+		[Fact]
+		public void NormalizeValuesScalesEachQuantityByItsMeaningAndFormatsTimeStamps() {
+			var m = new MeasurementData();
+			foreach (Quantity q in m) {
+				if (q.ValueType == typeof(float)) {
+					q.Value = 1f;
+				}
+			}
+			var time = new DateTime(2024, 1, 2, 3, 4, 5, 678);
+			m.TimeStamp.Value = time;
+			m.TimeStampEnergy.Value = time;
+
+			m.NormalizeValues(2, 3, 5, 7, 11, 13, 17);
+
+			Assert.Equal(2f, m.Frequency.Value);
+			Assert.Equal(3f, m.FirstHarmonicPhaseBCurrent.Value);
+			Assert.Equal(5f, m.LineVoltageAC.Value);
+			Assert.Equal(7f, m.PhaseCTotalPower.Value);
+			Assert.Equal(11f, m.HalfAnHourReactiveEnergyCapacitive.Value);
+			Assert.Equal(13f, m.PhaseAPowerFactor.Value);
+			Assert.Equal(17f, m.Temperature.Value);
+			Assert.Equal("02.01.24 03:04:05.678", m.TimeStamp.DisplayValue);
+			Assert.Equal("02.01.24 03:04:05", m.TimeStampEnergy.DisplayValue);
+		}
+
+		[Fact]
+		public void DiagramFindsOneFirstHarmonicCurrentAndVoltagePerPhaseInMeasurementData() {
+			var data = new MeasurementData();
+			foreach (Phase phase in new[] { Phase.A, Phase.B, Phase.C }) {
+				var found = QuantityDefinition.Definitions.Where(d => d.Phase == phase && d.Harmonic == Harmonic.First && d.ValueType == typeof(float)
+					&& (d.PhysicalMeaning == PhysicalMeaning.Current || d.PhysicalMeaning == PhysicalMeaning.Voltage)).ToList();
+
+				Assert.Equal(2, found.Select(d => d.PhysicalMeaning).Distinct().Count());
+				Assert.Equal(2, found.Count);
+				Assert.All(found, d => Assert.Contains(data, q => q.Definition == d));
+			}
+		}
+	}
+}
