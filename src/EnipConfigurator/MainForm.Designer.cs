@@ -592,6 +592,7 @@ namespace EnipConfigurator
 			this.cmiStopPeriodicalModbus.Name = "cmiStopPeriodicalModbus";
 			this.cmiStopPeriodicalModbus.Size = new System.Drawing.Size(270, 22);
 			this.cmiStopPeriodicalModbus.Text = "Остановить циклическую передачу";
+			this.cmiStopPeriodicalModbus.Click += new System.EventHandler(this.cmiStopPeriodicalModbus_Click);
 			// 
 			// statusStrip
 			// 

@@ -1549,6 +1549,10 @@ namespace EnipConfigurator
 							this.cmiFloatValues.Checked = device.FloatValues;
 							this.cmsTreeView.Items.Insert(3, this.cmiFloatValues);
 						}
+						if (device.Parent.Protocol == Modbus)
+						{
+							this.cmsTreeView.Items.Insert(3, this.cmiStopPeriodicalModbus);
+						}
 						// Same firmware rule as in cmiWriteCoefficients_Click: version 5 or later,
 						// or FT3 from version 4.
 						if ((device.Description.SoftVersion >= 5) || ((device.Parent.Protocol == FT3) && (device.Description.SoftVersion >= 4)))
@@ -1804,6 +1808,28 @@ namespace EnipConfigurator
 			SetDateTimeDialog dialog = new SetDateTimeDialog(device);
 
 			dialog.ShowDialog();
+		}
+
+		private void cmiStopPeriodicalModbus_Click(object sender, EventArgs e)
+		{
+			Enip device = this.GetDevice(this.treeView.SelectedNode);
+			// The device's own start and count are kept; disabled settings are written with a zero
+			// interval.
+			PeriodicalModbusSettings settings = device.ModbusAddressConfiguration != null ? device.ModbusAddressConfiguration.Periodical : new PeriodicalModbusSettings();
+			settings.Enabled = false;
+			this.StopDataDemand(device.Parent);
+			try
+			{
+				device.WritePeriodicalModbusSettings(settings);
+			}
+			catch (UnauthorizedAccessException)
+			{
+				ConnectionErrorOccured(device, string.Format(Properties.Resources.PortUnauthorizedAccess, device.PortName));
+			}
+			catch (Exception)
+			{
+				ConnectionErrorOccured(device, Properties.Resources.PortException);
+			}
 		}
 
 		private void cmiWatchValuesChange_Click(object sender, EventArgs e)

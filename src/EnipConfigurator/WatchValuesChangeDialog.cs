@@ -271,7 +271,7 @@ namespace EnipConfigurator
                 {
                     // Compares each quantity with the same index in the previous snapshot, so only
                     // the two most recent snapshots matter.
-                    if (qty.Value != datas[last - 1][i].Value)
+                    if (!Equals(qty.Value, datas[last - 1][i].Value))
                     {
                         if (chbLog.Checked && !string.IsNullOrEmpty(FileName) && File.Exists(FileName))
                         {
