@@ -894,7 +894,7 @@ namespace Ied
                 registersCount += modbusAddressConfiguration.Measurements[i++].RegisterCount;
             }
             j = i;
-            while (registersCount < (startingAddress + registerCount - 1) && j < modbusAddressConfiguration.Measurements.Count)
+            while (registersCount < (startingAddress + registerCount) && j < modbusAddressConfiguration.Measurements.Count)
             {
                 registersCount += modbusAddressConfiguration.Measurements[j++].RegisterCount;
             }
