@@ -1,0 +1,176 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using EnipDevice;
+using Ied;
+using Ied.ExtraSettings;
+using Xunit;
+
+namespace EnipConfigurator.Tests
+{
+	public class ExtraSettingsPanelTests
+	{
+		[Fact]
+		public void ReadsAndWritesTheExtraSettingsOverEthernet()
+		{
+			// A loopback address of its own keeps this stand-in apart from the other tests' ones.
+			var address = IPAddress.Parse("127.0.0.41");
+			var stand = new Device(address, 777, EnipTopBoardVersion.Third);
+			stand.Start();
+			var device = NewDevice();
+			device.ServiceConnectionType = EnipServiceConnectionType.Ethernet;
+			device.ServiceIPAddress = address;
+			device.ServiceAsduAddress = 1;
+			using (var form = Host(device))
+			{
+				try
+				{
+					Click(form, "btnConnect");
+					WaitFor(form, () => Find(form, "btnRead").Enabled);
+					Assert.Equal("Серийный номер: 777", Find(form, "lSerialNumber").Text);
+
+					Click(form, "btnRead");
+					WaitFor(form, () => device.ExtraSettings != null && Find(form, "btnRead").Enabled);
+					Assert.Same(EnipTopBoardVersion.Third, device.ExtraSettings.EnipVersion);
+					Assert.Equal(new ExtraSettings().IPAddress1.Value, device.ExtraSettings.IPAddress1.Value);
+
+					device.ExtraSettings.IPAddress1.Value = new byte[] { 10, 1, 2, 3 };
+					Click(form, "btnWrite");
+					WaitFor(form, () => Find(form, "btnRead").Enabled);
+					Assert.Equal("Настройки записаны", Find(form, "lStatus").Text);
+
+					device.ExtraSettings = null;
+					Click(form, "btnRead");
+					WaitFor(form, () => device.ExtraSettings != null && Find(form, "btnRead").Enabled);
+					Assert.Equal(new byte[] { 10, 1, 2, 3 }, device.ExtraSettings.IPAddress1.Value);
+				}
+				finally
+				{
+					Click(form, "btnDisconnect");
+					stand.Stop();
+				}
+			}
+		}
+
+		[Fact]
+		public void SaysSoWhereNothingListens()
+		{
+			var device = NewDevice();
+			device.ServiceConnectionType = EnipServiceConnectionType.Ethernet;
+			device.ServiceIPAddress = IPAddress.Parse("127.0.0.42");
+			using (var form = Host(device))
+			{
+				Click(form, "btnConnect");
+				WaitFor(form, () => Find(form, "btnConnect").Enabled);
+				Assert.Equal("Нет связи с прибором по служебному порту", Find(form, "lStatus").Text);
+				Assert.False(Find(form, "btnDisconnect").Enabled);
+			}
+		}
+
+		[Fact]
+		public void TakesTheEthernetSettingsOnOkOnly()
+		{
+			var device = NewDevice();
+			using (var form = Host(device))
+			{
+				WhenOpen<ClientSettingsDialog>(dialog =>
+				{
+					((NumericUpDown)dialog.Controls.Find("nudK", true)[0]).Value = 5;
+					dialog.DialogResult = DialogResult.OK;
+				});
+				Click(form, "btnClientSettings");
+				Assert.Equal(5, device.ExtraSettings.Iec104Settings.K);
+
+				WhenOpen<ClientSettingsDialog>(dialog =>
+				{
+					((NumericUpDown)dialog.Controls.Find("nudK", true)[0]).Value = 7;
+					dialog.DialogResult = DialogResult.Cancel;
+				});
+				Click(form, "btnClientSettings");
+				Assert.Equal(5, device.ExtraSettings.Iec104Settings.K);
+			}
+		}
+
+		[Fact]
+		public void TakesTheAlgorithmsOnSaveOnly()
+		{
+			var device = NewDevice();
+			device.ExtraSettings = new ExtraSettings();
+			using (var form = Host(device))
+			{
+				foreach (var save in new[] { DialogResult.Yes, DialogResult.No })
+				{
+					WhenOpen<AlgorithmSettingsDialog>(dialog =>
+					{
+						dialog.ExtraSettings.ClientAlgorithmSettings[0][0].Address = (ushort)(save == DialogResult.Yes ? 60001 : 60002);
+						// Closing asks whether to keep the changes; Mono's message box names its buttons Yes and No.
+						WhenOpen<Form>(box => box.Controls.OfType<Button>().First(b => b.Text == save.ToString()).PerformClick(),
+							box => box.GetType().Name.Contains("MessageBox"));
+						dialog.Close();
+					});
+					Click(form, "btnAlgorithmSettings");
+				}
+				Assert.Equal(60001, device.ExtraSettings.ClientAlgorithmSettings[0][0].Address);
+			}
+		}
+
+		private static Enip NewDevice()
+		{
+			var device = Enip.Create(new ComGroup(null, "Группа", Protocol.FT3, "COM1"), "ЭНИП", 19200, 1);
+			device.ExtraSettingsEnabled = true;
+			return device;
+		}
+
+		private static Form Host(Enip device)
+		{
+			var form = new Form();
+			var panel = new ExtraSettingsPanel();
+			form.Controls.Add(panel);
+			form.Show();
+			panel.SetDevice(device);
+			return form;
+		}
+
+		private static Control Find(Form form, string name)
+		{
+			return form.Controls.Find(name, true)[0];
+		}
+
+		private static void Click(Form form, string name)
+		{
+			((Button)Find(form, name)).PerformClick();
+		}
+
+		private static void WaitFor(Form form, Func<bool> done)
+		{
+			var watch = Stopwatch.StartNew();
+			while (!done() && watch.ElapsedMilliseconds < 30000)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			Assert.True(done(), Find(form, "lStatus").Text);
+		}
+
+		/// <summary>
+		/// Acts on a modal form, from within its own message loop, once it is shown.
+		/// </summary>
+		private static void WhenOpen<T>(Action<T> action, Func<T, bool> which = null) where T : Form
+		{
+			var timer = new System.Windows.Forms.Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
+				if (form != null)
+				{
+					timer.Dispose();
+					action(form);
+				}
+			};
+			timer.Start();
+		}
+	}
+}
