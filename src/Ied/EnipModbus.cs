@@ -894,7 +894,7 @@ namespace Ied
                 registersCount += modbusAddressConfiguration.Measurements[i++].RegisterCount;
             }
             j = i;
-            while (registersCount < (startingAddress + registerCount) && j < modbusAddressConfiguration.Measurements.Count)
+            while (registersCount < (startingAddress + registerCount - 1) && j < modbusAddressConfiguration.Measurements.Count)
             {
                 registersCount += modbusAddressConfiguration.Measurements[j++].RegisterCount;
             }
@@ -1148,9 +1148,8 @@ namespace Ied
                 {
                     maxPos = Math.Max(maxPos, positions[pos1]);
                 }
-                // If some quantities were never found, the window ends at the furthest one found.
-                // If none was found beyond the first entry, it covers only that entry.
-                j = maxPos > 0 ? maxPos : i + 1;
+                // If some quantities were never found, the window ends with the furthest one found.
+                j = maxPos + 1;
             }
             // The count starts at 1, so the window reaches one register past the summed entries.
             measurementsRegisterCount = 1;

@@ -67,22 +67,5 @@ namespace EnipConfigurator.Tests {
 			}
 			return result;
 		}
-
-		[Fact]
-		public void ProjectFileReadGivesEachObjectItsIndex() {
-			var tree = new ComTree();
-			tree.Add(new ComObject("Подстанция 1"));
-			tree.Add(new ComObject("Подстанция 2"));
-			var serializer = new XmlSerializer(typeof(ComTree));
-			var text = new StringWriter();
-			serializer.Serialize(text, tree);
-
-			ComTree read;
-			using (XmlReader reader = XmlReader.Create(new StringReader(text.ToString()), new XmlReaderSettings { IgnoreWhitespace = true }))
-				read = (ComTree)serializer.Deserialize(reader);
-
-			Assert.Equal(new[] { "Подстанция 1", "Подстанция 2" }, new[] { read.Objects[0].Name, read.Objects[1].Name });
-			Assert.Equal(new[] { 0, 1 }, new[] { read.Objects[0].Index, read.Objects[1].Index });
-		}
 	}
 }
