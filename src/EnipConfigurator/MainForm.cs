@@ -1243,6 +1243,11 @@ namespace EnipConfigurator
 					newDevice.UserDefinedEthernetPorts = device.UserDefinedEthernetPorts;
 					newDevice.UserDefinedResolution = device.UserDefinedResolution;
 					newDevice.ExtraSettingsEnabled = device.ExtraSettingsEnabled;
+					newDevice.ServiceConnectionType = device.ServiceConnectionType;
+					newDevice.ServicePortName = device.ServicePortName;
+					newDevice.ServiceBaudRate = device.ServiceBaudRate;
+					newDevice.ServiceIPAddress = device.ServiceIPAddress;
+					newDevice.ServiceAsduAddress = device.ServiceAsduAddress;
 					newDevice.ExtraSettings = device.ExtraSettings;
 					newDevice.ModbusAddressConfiguration = device.ModbusAddressConfiguration;
 					// ExtraSettings is moved to the new device and cleared on the old one, so the
