@@ -60,7 +60,7 @@ namespace EnipConfigurator
 			saveFileDialog.Filter = @"Документ XML (*.xml)|*.xml";
 			openFileDialog.Filter = saveFileDialog.Filter;
 			saveFileDialog.DefaultExt = "xml";
-			openFileDialog.DefaultExt = openFileDialog.DefaultExt;
+			openFileDialog.DefaultExt = saveFileDialog.DefaultExt;
 			fileDrop = new FileDrop(new[] { ".xml" });
 
 			this.gpCurrent.AddView(QuantityDefinition.PhaseACurrent, QuantityDefinition.PhaseBCurrent, QuantityDefinition.PhaseCCurrent);
@@ -479,6 +479,7 @@ namespace EnipConfigurator
 		{
 			this.btnSaveToFile.Enabled = this.treeView.Nodes.Count > 0;
 			this.btnRemoveNode.Enabled = this.btnSaveToFile.Enabled;
+			this.btnAddGroup.Enabled = this.btnSaveToFile.Enabled;
 		}
 
 		private void ResetStatus()
