@@ -188,7 +188,7 @@ namespace EnipConfigurator
 
 		private void ExtraSettingsPanel_Load(object sender, EventArgs e)
 		{
-			cmbPortName.Items.AddRange(SerialPort.GetPortNames());
+			cmbPortName.Items.AddRange(EsSerialPort.GetPortNames());
 			RefreshUsbDevices();
 		}
 
