@@ -502,7 +502,7 @@ namespace EnipConfigurator
 			// lK
 			// 
 			this.lK.AutoSize = true;
-			this.lK.Location = new System.Drawing.Point(11, 15);
+			this.lK.Location = new System.Drawing.Point(11, 41);
 			this.lK.Name = "lK";
 			this.lK.Size = new System.Drawing.Size(13, 13);
 			this.lK.TabIndex = 0;
@@ -511,7 +511,7 @@ namespace EnipConfigurator
 			// lW
 			// 
 			this.lW.AutoSize = true;
-			this.lW.Location = new System.Drawing.Point(11, 41);
+			this.lW.Location = new System.Drawing.Point(11, 15);
 			this.lW.Name = "lW";
 			this.lW.Size = new System.Drawing.Size(15, 13);
 			this.lW.TabIndex = 0;

@@ -217,12 +217,11 @@ namespace EnipConfigurator
 
             if (MeasurementData != null)
             {
-                // If every visible-or-not current or voltage is zero this divides by zero. The
-                // float result is Infinity or NaN rather than an exception, and the vectors then
-                // collapse or vanish. Currents are scaled to the inner ring (0.75 of the radius)
-                // and voltages to the outer ring.
-                var currentCoefficient = 0.75f * radius / maxCurrent;
-                var voltageCoefficient = radius / maxVoltage;
+                // If every visible-or-not current or voltage is zero, its coefficient is zero and
+                // those vectors collapse into the center. Currents are scaled to the inner ring
+                // (0.75 of the radius) and voltages to the outer ring.
+                var currentCoefficient = maxCurrent > 0 ? 0.75f * radius / maxCurrent : 0.0f;
+                var voltageCoefficient = maxVoltage > 0 ? radius / maxVoltage : 0.0f;
 
                 var rectangles = new List<RectangleF>();
 

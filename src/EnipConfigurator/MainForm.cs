@@ -449,7 +449,10 @@ namespace EnipConfigurator
 				this.comTree.Remove(comObject);
 			}
 
+			// The selection moves to a node that stays (none on an empty tree), and the panel shows it.
+			TreeNode nextNode = selectedNode.NextNode ?? selectedNode.PrevNode ?? selectedNode.Parent;
 			selectedNode.Remove();
+			this.treeView.SelectedNode = nextNode;
 
 			if (this.comTree.Objects.Count == 0)
 			{

@@ -380,7 +380,7 @@ namespace EnipConfigurator
 			{
 				// Discrete entries take one address each. Renumbering starts one row before
 				// startIndex, or at row 0 when startIndex is 0.
-				int address = configuration.DiscretesStartingAddress + startIndex - 1;
+				int address = configuration.DiscretesStartingAddress + (startIndex > 0 ? startIndex - 1 : startIndex);
 				lvDiscreteRegisters.BeginUpdate();
 				for (int i = (startIndex > 0 ? startIndex - 1 : startIndex); i < lvDiscreteRegisters.Items.Count; ++i)
 				{

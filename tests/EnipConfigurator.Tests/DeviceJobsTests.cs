@@ -16,20 +16,20 @@ namespace EnipConfigurator.Tests {
 		/// <summary>
 		/// Answer for <see cref="Exchange"/>: the device echoes the request, as Modbus writes are answered.
 		/// </summary>
-		static readonly byte[] Echo = new byte[0];
+		internal static readonly byte[] Echo = new byte[0];
 
 		/// <summary>
 		/// Modbus 60007-60013: coefficients 1000 and 400, resolution 1000/40 (5 A, 380 V), periodic
 		/// transmission off.
 		/// </summary>
-		static readonly ushort[] Settings = { 1000, 400, 1000, 40, 0, 0, 0 };
+		internal static readonly ushort[] Settings = { 1000, 400, 1000, 40, 0, 0, 0 };
 
 		/// <summary>
 		/// Plays ComGroup.SendRequest for the device's pending request (BeforeSend, write, AfterSend(true)),
 		/// then hands the device's answer to Process as Port_DataReceived does; null: the device is silent.
 		/// Returns the request sent.
 		/// </summary>
-		static byte[] Exchange(Enip device, byte[] answer) {
+		internal static byte[] Exchange(Enip device, byte[] answer) {
 			byte[] request = device.BeforeSend();
 			device.AfterSend(true);
 			if (answer != null)
@@ -41,7 +41,7 @@ namespace EnipConfigurator.Tests {
 		/// A device at address 1, 19200 baud. It is left out of the group's list, so ComGroup.Enqueue
 		/// ignores it and never opens the port; the test sends in its place.
 		/// </summary>
-		static Enip Device(Protocol protocol) {
+		internal static Enip Device(Protocol protocol) {
 			return Enip.Create(new ComGroup(null, "Группа", protocol, "COM1"), "ЭНИП", 19200, 1);
 		}
 
@@ -67,7 +67,7 @@ namespace EnipConfigurator.Tests {
 		/// <summary>
 		/// FT3 answer whose fields start at payload byte 4.
 		/// </summary>
-		static byte[] Ft3(params byte[] fields) {
+		internal static byte[] Ft3(params byte[] fields) {
 			return Ft3Frame(new byte[4].Concat(fields).ToArray());
 		}
 
@@ -75,14 +75,14 @@ namespace EnipConfigurator.Tests {
 		/// Description of a 0x3390 device: the model, rating 5 (4 wires, 380 V, 5 A), a real-time clock,
 		/// the firmware, serial 123456.
 		/// </summary>
-		static byte[] Ft3Description(byte model, byte firmware = 6) {
+		internal static byte[] Ft3Description(byte model, byte firmware = 6) {
 			return Ft3(0x90, 0x33, model, 0x50, 0x80, firmware, 0x40, 0xE2, 0x01, 0x00);
 		}
 
 		/// <summary>
 		/// Resolution answer: current 1000, voltage 40.
 		/// </summary>
-		static readonly byte[] Ft3Resolution = Ft3(0xE8, 0x03, 40, 0);
+		internal static readonly byte[] Ft3Resolution = Ft3(0xE8, 0x03, 40, 0);
 
 		/// <summary>
 		/// FT3 request as address, command and the first parameters.
@@ -95,7 +95,7 @@ namespace EnipConfigurator.Tests {
 		/// Modbus answer from address 1: function, byte count, the words big-endian, CRC low byte first.
 		/// A coil read's two bytes are given as one word.
 		/// </summary>
-		static byte[] ModbusAnswer(byte function, params ushort[] words) {
+		internal static byte[] ModbusAnswer(byte function, params ushort[] words) {
 			var frame = new List<byte> { 1, function, (byte)(2 * words.Length) };
 			foreach (ushort w in words)
 				frame.AddRange(new[] { (byte)(w >> 8), (byte)w });
@@ -106,7 +106,7 @@ namespace EnipConfigurator.Tests {
 		/// <summary>
 		/// Modbus request as address, function, register, value (or quantity).
 		/// </summary>
-		static int[] Rtu(byte[] request) {
+		internal static int[] Rtu(byte[] request) {
 			return new[] { request[0], request[1], request[2] << 8 | request[3], request[4] << 8 | request[5] };
 		}
 
@@ -117,7 +117,7 @@ namespace EnipConfigurator.Tests {
 			return ft3;
 		}
 
-		static Enip ConnectModbus(Enip modbus) {
+		internal static Enip ConnectModbus(Enip modbus) {
 			modbus.Connect();
 			// 60007 x7, then 60099 (only the Base model answers: its measurement start), then one register there.
 			Assert.Equal(new[] { 1, 3, 60007, 7 }, Rtu(Exchange(modbus, ModbusAnswer(3, Settings))));
@@ -137,13 +137,13 @@ namespace EnipConfigurator.Tests {
 		}
 
 		/// <summary>
-		/// A 146-byte FT3 measurement: f 50000, Ia 5000, Ua 5774, Pa -1000, cos 980, active energy 70000,
+		/// A 146-byte FT3 measurement: f 50000, Ia as given (5000), Ua 5774, Pa -1000, cos 980, active energy 70000,
 		/// input 1 and output 1 on, time 2024-05-06 07:08:09.250.
 		/// </summary>
-		static byte[] Ft3Sample() {
+		internal static byte[] Ft3Sample(int current = 5000) {
 			var p = new byte[146];
 			Action<int, long, int> put = (at, value, size) => Array.Copy(BitConverter.GetBytes(value), 0, p, at, size);
-			put(28, 5000, 2);
+			put(28, current, 2);
 			put(30, 5774, 2);
 			put(32, -1000, 2);
 			put(52, 70000, 4);
@@ -259,6 +259,34 @@ namespace EnipConfigurator.Tests {
 			window[37] = 0x0001;
 			Assert.Equal(new[] { 1, 3, 304, 39 }, Rtu(Exchange(modbus, ModbusAnswer(3, window))));
 			Assert.Equal(28000, (float)modbus.MeasurementData.ReactiveEnergyCapacitive.Value, 1);
+			modbus.Disconnect();
+		}
+
+		[Fact]
+		public void FloatValuesOfTheExtendedModelAreReadUnscaled() {
+			// A device that leaves the map unanswered twice is the Extended model; with float values on,
+			// its poll reads 122 registers from 358, floats low word first, taken as they are.
+			Enip modbus = Device(Protocol.Modbus);
+			modbus.FloatValues = true;
+			modbus.StartDataDemand(10);
+			Exchange(modbus, ModbusAnswer(3, Settings));
+			Assert.Equal(new[] { 1, 3, 60098, 2 }, Rtu(Exchange(modbus, null)));
+			Thread.Sleep(400);
+			Exchange(modbus, null);
+			Assert.True(SpinWait.SpinUntil(() => modbus.BeforeSend()[1] == 1, 3000));
+			Assert.Equal(new[] { 1, 1, 16, 16 }, Rtu(Exchange(modbus, ModbusAnswer(1, 0))));
+			var floats = new ushort[122];
+			Action<int, float> put = (at, value) => {
+				uint bits = BitConverter.ToUInt32(BitConverter.GetBytes(value), 0);
+				floats[2 * at] = (ushort)bits;
+				floats[2 * at + 1] = (ushort)(bits >> 16);
+			};
+			put(0, 50.01f);
+			put(1, 4.5f);
+			put(4, 230.5f);
+			Assert.Equal(new[] { 1, 3, 358, 122 }, Rtu(Exchange(modbus, ModbusAnswer(3, floats))));
+			MeasurementData m = modbus.MeasurementData;
+			Assert.Equal(new object[] { 50.01f, 4.5f, 230.5f }, new[] { m.Frequency.Value, m.PhaseACurrent.Value, m.PhaseAVoltage.Value });
 			modbus.Disconnect();
 		}
 

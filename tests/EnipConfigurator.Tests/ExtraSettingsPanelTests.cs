@@ -16,43 +16,45 @@ namespace EnipConfigurator.Tests
 		[Fact]
 		public void ReadsAndWritesTheExtraSettingsOverEthernet()
 		{
-			// A loopback address of its own keeps this stand-in apart from the other tests' ones.
-			var address = IPAddress.Parse("127.0.0.41");
-			var stand = new Device(address, 777, EnipTopBoardVersion.Third);
-			stand.Start();
-			var device = NewDevice();
-			device.ServiceConnectionType = EnipServiceConnectionType.Ethernet;
-			device.ServiceIPAddress = address;
-			device.ServiceAsduAddress = 1;
-			using (var form = Host(device))
+			OverEthernet("127.0.0.41", 777, (form, device) =>
 			{
-				try
+				Assert.Equal("Серийный номер: 777", Find(form, "lSerialNumber").Text);
+
+				Click(form, "btnRead");
+				WaitFor(form, () => device.ExtraSettings != null && Find(form, "btnRead").Enabled);
+				Assert.Same(EnipTopBoardVersion.Third, device.ExtraSettings.EnipVersion);
+				Assert.Equal(new ExtraSettings().IPAddress1.Value, device.ExtraSettings.IPAddress1.Value);
+
+				device.ExtraSettings.IPAddress1.Value = new byte[] { 10, 1, 2, 3 };
+				Click(form, "btnWrite");
+				WaitFor(form, () => Find(form, "btnRead").Enabled);
+				Assert.Equal("Настройки записаны", Find(form, "lStatus").Text);
+
+				device.ExtraSettings = null;
+				Click(form, "btnRead");
+				WaitFor(form, () => device.ExtraSettings != null && Find(form, "btnRead").Enabled);
+				Assert.Equal(new byte[] { 10, 1, 2, 3 }, device.ExtraSettings.IPAddress1.Value);
+			});
+		}
+
+		[Fact]
+		public void WritesTheCoefficientsCalculatedForTheRatedValues()
+		{
+			OverEthernet("127.0.0.43", 778, (form, device) =>
+			{
+				// 1 A and 380 V: 100 A primary is coefficient 100 / (5 x 0.2), 10 kV is 10000 / (100 x 4).
+				WhenOpen<CoefficientsCalculator>(calculator =>
 				{
-					Click(form, "btnConnect");
-					WaitFor(form, () => Find(form, "btnRead").Enabled);
-					Assert.Equal("Серийный номер: 777", Find(form, "lSerialNumber").Text);
-
-					Click(form, "btnRead");
-					WaitFor(form, () => device.ExtraSettings != null && Find(form, "btnRead").Enabled);
-					Assert.Same(EnipTopBoardVersion.Third, device.ExtraSettings.EnipVersion);
-					Assert.Equal(new ExtraSettings().IPAddress1.Value, device.ExtraSettings.IPAddress1.Value);
-
-					device.ExtraSettings.IPAddress1.Value = new byte[] { 10, 1, 2, 3 };
-					Click(form, "btnWrite");
-					WaitFor(form, () => Find(form, "btnRead").Enabled);
-					Assert.Equal("Настройки записаны", Find(form, "lStatus").Text);
-
-					device.ExtraSettings = null;
-					Click(form, "btnRead");
-					WaitFor(form, () => device.ExtraSettings != null && Find(form, "btnRead").Enabled);
-					Assert.Equal(new byte[] { 10, 1, 2, 3 }, device.ExtraSettings.IPAddress1.Value);
-				}
-				finally
-				{
-					Click(form, "btnDisconnect");
-					stand.Stop();
-				}
-			}
+					((ComboBox)calculator.Controls.Find("cmbRatedCurrent", true)[0]).SelectedIndex = 1;
+					((ComboBox)calculator.Controls.Find("cmbRatedVoltage", true)[0]).SelectedIndex = 1;
+					((NumericUpDown)calculator.Controls.Find("nudPrimaryCircuitCurrent", true)[0]).Value = 100;
+					((NumericUpDown)calculator.Controls.Find("nudPrimaryCircuitVoltage", true)[0]).Value = 10000;
+					calculator.DialogResult = DialogResult.OK;
+				});
+				Click(form, "btnCoefficients");
+				WaitFor(form, () => Find(form, "lStatus").Text == "Коэффициенты записаны" && Find(form, "btnCoefficients").Enabled);
+				Assert.Equal("Коэффициенты: тока 100, напряжения 25", Find(form, "lCoefficients").Text);
+			});
 		}
 
 		[Fact]
@@ -114,6 +116,35 @@ namespace EnipConfigurator.Tests
 					Click(form, "btnAlgorithmSettings");
 				}
 				Assert.Equal(60001, device.ExtraSettings.ClientAlgorithmSettings[0][0].Address);
+			}
+		}
+
+		/// <summary>
+		/// Runs a job on the panel connected over Ethernet to a device stand-in; a loopback address of each
+		/// test's own keeps the stand-ins apart.
+		/// </summary>
+		private static void OverEthernet(string ipAddress, uint serial, Action<Form, Enip> job)
+		{
+			var address = IPAddress.Parse(ipAddress);
+			var stand = new Device(address, serial, EnipTopBoardVersion.Third);
+			stand.Start();
+			var device = NewDevice();
+			device.ServiceConnectionType = EnipServiceConnectionType.Ethernet;
+			device.ServiceIPAddress = address;
+			device.ServiceAsduAddress = 1;
+			using (var form = Host(device))
+			{
+				try
+				{
+					Click(form, "btnConnect");
+					WaitFor(form, () => Find(form, "btnRead").Enabled && Find(form, "btnCoefficients").Enabled);
+					job(form, device);
+				}
+				finally
+				{
+					Click(form, "btnDisconnect");
+					stand.Stop();
+				}
 			}
 		}
 

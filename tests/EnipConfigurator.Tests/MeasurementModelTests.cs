@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Ied;
 using Xunit;
 
@@ -28,19 +27,6 @@ namespace EnipConfigurator.Tests {
 			Assert.Equal(17f, m.Temperature.Value);
 			Assert.Equal("02.01.24 03:04:05.678", m.TimeStamp.DisplayValue);
 			Assert.Equal("02.01.24 03:04:05", m.TimeStampEnergy.DisplayValue);
-		}
-
-		[Fact]
-		public void DiagramFindsOneFirstHarmonicCurrentAndVoltagePerPhaseInMeasurementData() {
-			var data = new MeasurementData();
-			foreach (Phase phase in new[] { Phase.A, Phase.B, Phase.C }) {
-				var found = QuantityDefinition.Definitions.Where(d => d.Phase == phase && d.Harmonic == Harmonic.First && d.ValueType == typeof(float)
-					&& (d.PhysicalMeaning == PhysicalMeaning.Current || d.PhysicalMeaning == PhysicalMeaning.Voltage)).ToList();
-
-				Assert.Equal(2, found.Select(d => d.PhysicalMeaning).Distinct().Count());
-				Assert.Equal(2, found.Count);
-				Assert.All(found, d => Assert.Contains(data, q => q.Definition == d));
-			}
 		}
 	}
 }

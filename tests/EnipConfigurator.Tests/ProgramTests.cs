@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Ied;
 using SolvoZa;
 using Xunit;
 
@@ -98,13 +99,18 @@ namespace EnipConfigurator.Tests {
 		}
 
 		[Fact]
+		public void RemovingAGroupSelectsTheNodeThatStays() {
+			TreeNode group = Open("FT3");
+			TreeNode obj = group.Parent;
+			Answer(d => d.DialogResult = DialogResult.Yes);
+			Menu(group, "cmiRemoveNode");
+			Assert.Same(obj, Tree(form).SelectedNode);
+			Assert.Equal("Подстанция", Find(form, "lName").Text);
+		}
+
+		[Fact]
 		public void PropertiesDialogsApplyToAGroupAndADevice() {
-			File.WriteAllText(file, "<ComTree Version=\"1\"><ComObject Name=\"Подстанция\"><Groups>"
-				+ "<ComGroup Name=\"Линия\" Protocol=\"FT3\" PortName=\"COM1\"><Devices>"
-				+ "<Enip Name=\"Счётчик\" BaudRate=\"19200\" Address=\"1\"></Enip>"
-				+ "</Devices></ComGroup></Groups></ComObject></ComTree>");
-			FileOk("openFileDialog");
-			TreeNode group = Tree(form).Nodes[0].Nodes[0];
+			TreeNode group = Open("FT3");
 
 			Answer(d => { Find(d, "tbName").Text = "Ввод"; d.DialogResult = DialogResult.OK; });
 			Menu(group, "cmiProperties");
@@ -120,6 +126,38 @@ namespace EnipConfigurator.Tests {
 			Assert.Equal("Счётчик 2 (9600, 5)", group.Nodes[0].Text);
 			// The new rate and address are checked at once, on a port this machine lacks.
 			Assert.Equal("Ошибка работы с портом", Status());
+		}
+
+		[Fact]
+		public void StoppingPeriodicTransmissionWritesItsSettingsWithNoInterval() {
+			TreeNode node = Open("Modbus").Nodes[0];
+			var comTree = (ComTree)typeof(MainForm).GetField("comTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			Enip device = comTree.Objects[0].Groups[0].Devices[0];
+			// A group outside the project (object index -1) that does not list the device opens no port, and
+			// MainForm finds no node for the device's events: the test answers in the group's place.
+			device.Parent = new ComGroup(new ComObject("Вне проекта") { Index = -1 }, "Группа", Protocol.Modbus, "COM1");
+			DeviceJobsTests.ConnectModbus(device);
+			device.ModbusAddressConfiguration = ModbusAddressConfiguration.BaseModelDefault.Clone();
+			PeriodicalModbusSettings periodical = device.ModbusAddressConfiguration.Periodical;
+			periodical.Enabled = true;
+			periodical.StartingAddress = 500;
+			periodical.Count = 10;
+			periodical.Interval = 5;
+
+			Menu(node, "cmiStopPeriodicalModbus");
+			foreach (int[] register in new[] { new[] { 60011, 10 }, new[] { 60012, 500 }, new[] { 60013, 0 } }) {
+				Assert.Equal(new[] { 1, 6 }.Concat(register), DeviceJobsTests.Rtu(DeviceJobsTests.Exchange(device, DeviceJobsTests.Echo)));
+			}
+		}
+
+		// Opens a project of one object, one group on COM1 and one device at 19200, address 1; returns the group.
+		TreeNode Open(string protocol) {
+			File.WriteAllText(file, "<ComTree Version=\"1\"><ComObject Name=\"Подстанция\"><Groups>"
+				+ "<ComGroup Name=\"Линия\" Protocol=\"" + protocol + "\" PortName=\"COM1\"><Devices>"
+				+ "<Enip Name=\"Счётчик\" BaudRate=\"19200\" Address=\"1\"></Enip>"
+				+ "</Devices></ComGroup></Groups></ComObject></ComTree>");
+			FileOk("openFileDialog");
+			return Tree(form).Nodes[0].Nodes[0];
 		}
 
 		static Control Find(Control parent, string name) {
