@@ -380,9 +380,10 @@ namespace EnipConfigurator
 			{
 				// Discrete entries take one address each. Renumbering starts one row before
 				// startIndex, or at row 0 when startIndex is 0.
-				int address = configuration.DiscretesStartingAddress + (startIndex > 0 ? startIndex - 1 : startIndex);
+				int first = startIndex > 0 ? startIndex - 1 : startIndex;
+				int address = configuration.DiscretesStartingAddress + first;
 				lvDiscreteRegisters.BeginUpdate();
-				for (int i = (startIndex > 0 ? startIndex - 1 : startIndex); i < lvDiscreteRegisters.Items.Count; ++i)
+				for (int i = first; i < lvDiscreteRegisters.Items.Count; ++i)
 				{
 					lvDiscreteRegisters.Items[i].Text = address.ToString();
 					address++;

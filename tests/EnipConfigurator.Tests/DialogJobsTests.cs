@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Ied;
 using Xunit;
 using static EnipConfigurator.Tests.DeviceJobsTests;
+using static EnipConfigurator.Tests.ProgramTests;
 
 namespace EnipConfigurator.Tests {
 	/// <summary>
@@ -117,10 +118,6 @@ namespace EnipConfigurator.Tests {
 				// Every current is 0: the current vectors collapse into the center, the voltages are drawn.
 				diagram.SetMeasurementData(m);
 			}
-		}
-
-		static Control Find(Form form, string name) {
-			return form.Controls.Find(name, true)[0];
 		}
 
 		static void WaitFor(Func<bool> done) {

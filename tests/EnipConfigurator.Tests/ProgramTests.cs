@@ -160,7 +160,7 @@ namespace EnipConfigurator.Tests {
 			return Tree(form).Nodes[0].Nodes[0];
 		}
 
-		static Control Find(Control parent, string name) {
+		internal static Control Find(Control parent, string name) {
 			return parent.Controls.Find(name, true)[0];
 		}
 
