@@ -1109,6 +1109,9 @@ namespace EnipConfigurator
                     selectedSettings[j++] = settings[index, i];
                 }
             }
+            // Empty cells of a block have no setting and are left out.
+            selectedSettings = Array.FindAll(selectedSettings, setting => setting != null);
+            if (selectedSettings.Length == 0) { return; }
 
             AlgorithmGroupsDialog d = new AlgorithmGroupsDialog(selectedSettings);
             if (d.ShowDialog() == DialogResult.OK)

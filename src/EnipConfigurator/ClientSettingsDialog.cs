@@ -210,9 +210,10 @@ namespace EnipConfigurator
 			foreach (int selecIndex in lbClientIP.SelectedIndices)
 			{
 				var settings = clientBitSettings[selecIndex];
-				// Every selected client receives the same ASDU address, so editing with several
-				// rows selected overwrites all of them.
-				asduAddresses[selecIndex] = (byte)nudAsduAddress.Value;
+				// Every selected client receives the same ASDU address when it is edited, so editing
+				// it with several rows selected overwrites all of them; other edits leave it.
+				if (sender == nudAsduAddress)
+					asduAddresses[selecIndex] = (byte)nudAsduAddress.Value;
 				// An indeterminate box means the selected clients differ, so their stored flags
 				// are left as they are unless the user sets a definite state.
 				if (chbAllowSynchronization.CheckState != CheckState.Indeterminate)

@@ -41,10 +41,11 @@ namespace EnipConfigurator
             cmbRatedCurrent.SelectedIndex = EnipResolution.IndexOf(this.Resolution.Current);
             cmbRatedVoltage.SelectedIndex = EnipResolution.IndexOf(this.Resolution.Voltage);
 
-            // The voltage maximum must be raised before Value is set, because NumericUpDown
-            // rejects a Value above Maximum. The designer limit is 65535, but coefficient 65535 at
-            // normalization 1 needs 6 553 500.
+            // The maximums must be raised before Value is set, because NumericUpDown rejects a
+            // Value above Maximum. The designer limit is 65535, but coefficient 65535 at
+            // normalization 1 needs 6 553 500 V and 327 675 A.
             UpdatePrimaryVoltageMaximum();
+            nudPrimaryCircuitCurrent.Maximum = (decimal)(ulong)Math.Round(327675d * this.Resolution.Current.Normalization);
 
             // Primary current is coefficient × 5 × normalization, e.g. 80 × 5 × 1 = 400 A.
             // Calculate reverses this.

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using EnipDevice;
@@ -93,6 +94,66 @@ namespace EnipConfigurator.Tests
 				});
 				Click(form, "btnClientSettings");
 				Assert.Equal(5, device.ExtraSettings.Iec104Settings.K);
+			}
+		}
+
+		[Fact]
+		public void ClientsEditedTogetherKeepTheirOwnAsduAddresses()
+		{
+			using (var dialog = new ClientSettingsDialog(new ExtraSettings(), 3))
+			{
+				dialog.Show();
+				var clients = (ListBox)dialog.Controls.Find("lbClientIP", true)[0];
+				var asdu = (NumericUpDown)dialog.Controls.Find("nudAsduAddress", true)[0];
+				var synchronization = (CheckBox)dialog.Controls.Find("chbAllowSynchronization", true)[0];
+				asdu.Value = 5;
+				clients.ClearSelected();
+				clients.SetSelected(1, true);
+				asdu.Value = 6;
+				clients.SetSelected(0, true);
+				synchronization.Checked = !synchronization.Checked;
+
+				Assert.Equal(new byte[] { 5, 6 }, dialog.AsduAddresses.Take(2));
+				Assert.All(dialog.ClientBitSettings.Take(2), c => Assert.Equal(!synchronization.Checked, c.DenySynchronization.Value));
+				// The k and w labels stand beside their own fields.
+				Func<string, int> top = name => dialog.Controls.Find(name, true)[0].Top;
+				Assert.Equal(top("nudK") < top("nudW"), top("lK") < top("lW"));
+			}
+		}
+
+		[Fact]
+		public void CalculatorOpensWithAPrimaryCurrentAboveItsFirstLimit()
+		{
+			// 20000 x 5 A at the 5 A rating is 100000 A, above the field's designer limit of 65535.
+			using (var calculator = new CoefficientsCalculator(20000, 100, null))
+			{
+				Assert.Equal(100000, ((NumericUpDown)calculator.Controls.Find("nudPrimaryCircuitCurrent", true)[0]).Value);
+				Assert.Equal(20000, calculator.CurrentCoefficient);
+			}
+		}
+
+		[Fact]
+		public void PollingGroupsAreSetOnTheSettingsOfTheSelectedCellsOnly()
+		{
+			var settings = new ExtraSettings();
+			using (var dialog = new AlgorithmSettingsDialog(settings, 3))
+			{
+				dialog.Show();
+				// The first client's first harmonics: Ia1 (row 0) is polled fast, Uab1 (row 20) only as an
+				// average, so its address cell in the fast block is empty.
+				var grid = (DataGridView)dialog.Controls.Find("dgvAlgorithms", true)[0];
+				grid.ClearSelection();
+				grid[2, 0].Selected = grid[2, 20].Selected = true;
+				AlgorithmSetting ia1 = settings.ClientAlgorithmSettings[0].GetSettingsByGroup(0)[0, 0];
+				bool group1 = ia1.BitSettings[1].Value;
+				WhenOpen<AlgorithmGroupsDialog>(groups =>
+				{
+					((CheckBox)groups.Controls.Find("chbC100Group1", true)[0]).Checked = !group1;
+					groups.DialogResult = DialogResult.OK;
+				});
+				((ToolStripItem)typeof(AlgorithmSettingsDialog).GetField("cmiGroups", BindingFlags.NonPublic | BindingFlags.Instance)
+					.GetValue(dialog)).PerformClick();
+				Assert.Equal(!group1, ia1.BitSettings[1].Value);
 			}
 		}
 
