@@ -205,9 +205,12 @@ namespace EnipConfigurator
 		{
 			this.searchRunning = false;
 
+			// The scan thread is waited for, so it adds no probe while the groups are walked and
+			// cleared below.
 			if (this.thread != null && this.thread.IsAlive)
 			{
 				this.thread.Abort();
+				this.thread.Join();
 			}
 
 			foreach (ComGroup group in this.searchObject.Groups)

@@ -229,15 +229,15 @@ namespace EnipConfigurator
                         if (!System.IO.Directory.Exists(Path))
                             System.IO.Directory.CreateDirectory(Path);
 
-                        // Colons from the time part are replaced with dashes because they are not
-                        // allowed in Windows file names; the date separators of the current
-                        // culture stay as they are.
-                        FileName = Path + string.Format("\\{0}.log", DateTime.Now).Replace(':', '-');
+                        // Colons from the time part and slashes from the date part are replaced
+                        // with dashes because they are not allowed in file names; the other date
+                        // separators of the current culture stay as they are.
+                        FileName = Path + string.Format("\\{0}.log", DateTime.Now).Replace(':', '-').Replace('/', '-');
 
                         using (TextWriter tw = new StreamWriter(FileName)) // записать пустой файл
                             tw.Write(string.Empty);
                     }
-                    catch { FileName = string.Empty; }
+                    catch { FileName = string.Empty; Notifier.Show("Не удалось создать файл журнала"); }
                 }
 
                 // при первом опросе отобразить все выбранные

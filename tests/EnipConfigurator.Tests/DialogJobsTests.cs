@@ -51,11 +51,13 @@ namespace EnipConfigurator.Tests {
 			}
 		}
 
-		[Fact]
-		public void WatchingShowsAndLogsTheChangeOfATickedValue() {
-			// The log file is named after the time in the user's Russian format.
+		[Theory]
+		[InlineData("ru-RU")]
+		[InlineData("en-US")]
+		public void WatchingShowsAndLogsTheChangeOfATickedValue(string name) {
+			// The log file is named after the time in the user's format, Russian or with slashes in the date.
 			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-			Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+			Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
 			string logs = Path.Combine(Application.StartupPath, "Logs");
 			Enip ft3 = Device(Protocol.FT3);
 			var dialog = new WatchValuesChangeDialog(ft3);
@@ -75,7 +77,7 @@ namespace EnipConfigurator.Tests {
 
 				Assert.Equal(new object[] { 5f, 2.5f }, new[] { row.Cells[3].Value, row.Cells[4].Value });
 				string line = File.ReadAllLines(Directory.GetFiles(logs, "*.log").Single()).Single();
-				Assert.EndsWith("\t" + row.Cells[2].Value + "\t5\t2,5", line);
+				Assert.EndsWith("\t" + row.Cells[2].Value + "\t5\t" + 2.5f, line);
 			} finally {
 				dialog.Close();
 				Thread.CurrentThread.CurrentCulture = culture;
