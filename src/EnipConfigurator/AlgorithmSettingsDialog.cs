@@ -1085,6 +1085,7 @@ namespace EnipConfigurator
                         }
                     }
                 }
+                d.Dispose();
             }
         }
 
@@ -1130,6 +1131,7 @@ namespace EnipConfigurator
                 }
                 UpdateListViews();
             }
+            d.Dispose();
         }
 
         #endregion
@@ -1379,7 +1381,7 @@ namespace EnipConfigurator
             // The name is cleared so that the next save does not offer the previous file.
             saveExtraSettingsDialog.FileName = String.Empty;
             // The open filter follows the last save format. An index above 3 falls back to XML.
-            openExtraSettingsDialog.FilterIndex = saveExtraSettingsDialog.FilterIndex < 3 ? saveExtraSettingsDialog.FilterIndex : 1;
+            openExtraSettingsDialog.FilterIndex = saveExtraSettingsDialog.FilterIndex <= 3 ? saveExtraSettingsDialog.FilterIndex : 1;
         }
 
         #endregion

@@ -137,10 +137,9 @@ namespace EnipConfigurator
 		private void enip_CoefficientsWritten(object sender, EventArgs e)
 		{
 			enip.Disconnect();
-			// DialogResult is set before Close is queued, so the caller sees OK once the write is
-			// confirmed.
-			DialogResult = DialogResult.OK;
-			BeginInvoke(new MethodInvoker(Close));
+			// DialogResult is set on the UI thread just before Close, so the caller sees OK once
+			// the write is confirmed.
+			BeginInvoke(new MethodInvoker(delegate { DialogResult = DialogResult.OK; Close(); }));
 		}
 
 		/// <summary>

@@ -279,6 +279,7 @@ namespace EnipConfigurator
                     // counterclockwise. The arc has a fixed 15-pixel radius around the center.
                     buffer.DrawArc(pen1, new RectangleF(center.X - 15, center.Y - 15, 30.0f, 30.0f), 
                         startAngles[j], angles[j]);
+                    pen1.Dispose();
                 }
             }
 

@@ -959,7 +959,10 @@ namespace EnipConfigurator
 			{
 				foreach (ComGroup comGroup in comObject.Groups)
 				{
-					unusedPorts.Remove(comGroup.PortName);
+					if (comGroup.Protocol.ConnectionType == ConnectionType.Serial)
+					{
+						unusedPorts.Remove(comGroup.PortName);
+					}
 				}
 			}
 		}
@@ -2250,7 +2253,9 @@ namespace EnipConfigurator
 				OpenFile(this.openFileDialog.FileName);
 			}
 			catch
-			{}
+			{
+				Notifier.Show(Properties.Resources.FileOpenFailed);
+			}
 		}
 
 		private static Bitmap bmpCircleGreen = EnipConfigurator.Properties.Resources.CircleGreen;
