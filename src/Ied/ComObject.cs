@@ -64,7 +64,8 @@ namespace Ied {
 		}
 
 		public void ReadXml(XmlReader reader) {
-			ReadXml(reader, 0);
+			// Reads the current layout, the one WriteXml writes.
+			ReadXml(reader, ComTree.Version);
 		}
 		
 		/// <summary>

@@ -56,6 +56,42 @@ namespace EnipConfigurator.Tests {
 			Assert.Equal(Describe(settings, sockets), Describe(read, sockets));
 		}
 
+		[Fact]
+		public void LongInfoTextLeavesTheHexImageInPlace() {
+			// The length byte holds at most 255: a text of 256 keeps its first 255 characters.
+			var settings = new ExtraSettings();
+			settings.ExtraInfo.Text = new string('a', 256);
+			settings.ModbusSettings.Address = 17;
+			ExtraSettings read = new HexIniConverter().ReadHexLines(new HexIniConverter(settings).MakeHexLines());
+			Assert.Equal(new string('a', 255), read.ExtraInfo.Text);
+			Assert.Equal(17, read.ModbusSettings.Address);
+
+			// A text too long for its 256 bytes is left out, and the settings after it keep their places.
+			settings.ExtraInfo.Text = new string('a', 300);
+			read = new HexIniConverter().ReadHexLines(new HexIniConverter(settings).MakeHexLines());
+			Assert.Equal(17, read.ModbusSettings.Address);
+		}
+
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		public void XmlWrittenWithAVersionReadsBack(int version) {
+			var settings = new ExtraSettings();
+			settings.ModbusSettings.Address = 17;
+			settings.GlobalBitSettings.EnableEthernetPortReservation.Value = true;
+			var text = new StringWriter();
+			using (XmlWriter writer = XmlWriter.Create(text)) {
+				writer.WriteStartElement("ExtraSettings");
+				settings.WriteXml(writer, version);
+				writer.WriteEndElement();
+			}
+
+			var read = (ExtraSettings)new XmlSerializer(typeof(ExtraSettings)).Deserialize(
+				XmlReader.Create(new StringReader(text.ToString()), new XmlReaderSettings { IgnoreWhitespace = true }));
+			Assert.Equal(17, read.ModbusSettings.Address);
+			Assert.True(read.GlobalBitSettings.EnableEthernetPortReservation.Value);
+		}
+
 		/// <summary>
 		/// What every format keeps: a disabled setting goes out as zeros, so only its state counts.
 		/// </summary>

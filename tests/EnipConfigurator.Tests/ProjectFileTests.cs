@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Xml;
+using System.Xml.Serialization;
 using Ied;
 using Xunit;
 
@@ -54,6 +56,22 @@ namespace EnipConfigurator.Tests {
 			}
 
 			Assert.NotNull(read);
+			Assert.Equal(Describe(tree), Describe(read));
+		}
+
+		[Fact]
+		public void ObjectReadsBackThroughItsOwnXml() {
+			var tree = new ComTree();
+			var obj = new ComObject("Подстанция 1");
+			tree.Add(obj);
+			var group = new ComGroup(obj, "Ввод 1", Protocol.Modbus, "COM3");
+			obj.Add(group);
+			group.Add(Enip.Create(group, "ЭНИП 1", 9600, 4));
+			var serializer = new XmlSerializer(typeof(ComObject));
+			var text = new StringWriter();
+			serializer.Serialize(text, obj);
+			var read = new ComTree();
+			read.Add((ComObject)serializer.Deserialize(XmlReader.Create(new StringReader(text.ToString()), new XmlReaderSettings { IgnoreWhitespace = true })));
 			Assert.Equal(Describe(tree), Describe(read));
 		}
 

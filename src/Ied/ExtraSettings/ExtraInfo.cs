@@ -59,9 +59,10 @@ namespace Ied.ExtraSettings
 
 		public byte[] GetBytes()
 		{
-			// Text longer than 256 characters makes CopyTo throw.
+			// Text longer than 256 characters makes CopyTo throw. The length byte holds at most
+			// 255, so the 256th character of a full buffer is not counted.
 			byte[] bytes = new byte[257];
-			bytes[0] = (byte)Text.Length;
+			bytes[0] = (byte)Math.Min(Text.Length, 255);
 			Encoding.GetEncoding(1251).GetBytes(Text).CopyTo(bytes, 1);
 			return bytes;
 		}

@@ -439,11 +439,9 @@ namespace Ied.ExtraSettings
         /// <param name="writer">Must be positioned at node what will contain extra settings</param>
         public void WriteXml(XmlWriter writer, int version)
         {
-            // Version 0 writes no attribute, so such a file reads back through the legacy reader.
-            if (version > 0)
-            {
-                writer.WriteAttributeString("Version", version.ToString());
-            }
+            // The layout written here is the current one, so version 0 is marked as 1; with no
+            // attribute ReadXml would take it for the legacy layout.
+            writer.WriteAttributeString("Version", Math.Max(version, 1).ToString());
             writer.WriteAttributeString("EnipVersion", this.EnipVersion.Number.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString("Info", this.ExtraInfo.Text);
 

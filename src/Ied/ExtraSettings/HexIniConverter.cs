@@ -329,9 +329,9 @@ namespace Ied.ExtraSettings
             }
 
             iniFile.WriteLine("[Init]");
-            // This address matches the 0xA000 data offset in the FF segment used for boards before
-            // Monster.
-            iniFile.WriteLine("Address=0xffa000");
+            // The load address of MakeHexLines: offset 0xA000 in segment FF for boards before
+            // Monster, offset 0x8000 in segment 3 for later boards.
+            iniFile.WriteLine(_enipVersion < EnipTopBoardVersion.Monster ? "Address=0xffa000" : "Address=0x038000");
             iniFile.WriteLine();
             iniFile.WriteLine("[Common]");
             iniFile.WriteLine(string.Format("Version={0}L", _enipVersion.Number));
@@ -656,11 +656,11 @@ namespace Ied.ExtraSettings
                     try
                     {
                         item.GetBytes().CopyTo(bytes, i);
-                        i += item.BytesCount;
 
                     }
                     catch (ExtraSettingConvertException) { }
                     catch { }
+                    i += item.BytesCount;
                 }
             }
 
