@@ -620,11 +620,6 @@ namespace Ied
 
             lock (this.mList)
             {
-                // Clamps the counter after the list was replaced or cleared, so it never counts
-                // more items than the list holds.
-                if (this.count > this.mList.Count)
-                    this.count = this.mList.Count;
-
                 count++;
 
                 //Удаляет измерения, выходящие за указанное значением mList.Capacity количество элементов
@@ -634,6 +629,11 @@ namespace Ied
                 // Drops the oldest item when the window is full, so the list keeps the latest
                 // Capacity measurements.
                 this.mList.Add(m);
+
+                // Clamps the counter after the list was replaced, cleared or trimmed, so it never
+                // counts more items than the list holds.
+                if (this.count > this.mList.Count)
+                    this.count = this.mList.Count;
             }
 
             // The wire count is updated from every measurement, so a change to three-wire takes
@@ -1002,8 +1002,8 @@ namespace Ied
         /// </summary>
         public MeasurementData[] MeasurementDataArray
         {
-            // Reads without a lock, so it can run while another thread is adding a measurement.
-            get { return this.mList.ToArray(); }
+            // Locks on the current list instance, as MeasurementData does.
+            get { lock (this.mList) return this.mList.ToArray(); }
         }
 
         /// <summary>

@@ -163,9 +163,11 @@ namespace Ied
       // Rated current is the current resolution divided by 200, e.g. 1000 gives 5 A and 200 gives
       // 1 A.
       RatedCurrent = Resolution.Current.Value / 200;
-      // Only a voltage resolution of 40 means 380 V; every other value, including 20, gives 100 V.
+      // A voltage resolution of 40 means 380 V and 20 means 220 V; every other value gives 100 V.
       if (Resolution.Voltage == 40)
         RatedVoltage = 380;
+      else if (Resolution.Voltage == 20)
+        RatedVoltage = 220;
       else
         RatedVoltage = 100;
       descriptionSet = true;

@@ -471,9 +471,9 @@ namespace Ied
             IsConnected = false;
             OnConnectionFailed();
          }
-         // Keeps the resolution read pending. Any other follow-up has already reset this field or
-         // set it again itself.
-         if (sentRequest != RequestType.ReadResolution)
+         // Keeps the resolution or options read pending. Any other follow-up has already reset
+         // this field or set it again itself.
+         if (sentRequest != RequestType.ReadResolution && sentRequest != RequestType.ReadFT3Specials)
             sentRequest = RequestType.None;
       }
 

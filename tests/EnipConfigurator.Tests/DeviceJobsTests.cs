@@ -205,6 +205,16 @@ namespace EnipConfigurator.Tests {
 		}
 
 		[Fact]
+		public void VoltageResolution20IsA220VoltModule() {
+			Enip modbus = Device(Protocol.Modbus);
+			modbus.Connect();
+			Exchange(modbus, ModbusAnswer(3, 1000, 100, 1000, 20, 0, 0, 0));
+			Exchange(modbus, ModbusAnswer(3, 400));
+			Exchange(modbus, ModbusAnswer(3, 0));
+			Assert.Equal("ЭНИП-2-x5/220", modbus.ModelName);
+		}
+
+		[Fact]
 		public void PolledMeasurementsAreDecodedAndScaled() {
 			// FT3: description, resolution, option 0 (the Base model stops there), then 0x07 with FF AC last.
 			Enip ft3 = Device(Protocol.FT3);
@@ -243,6 +253,30 @@ namespace EnipConfigurator.Tests {
 			Assert.Equal(new[] { 1, 1, 16, 16 }, Rtu(modbus.BeforeSend()));
 			modbus.Disconnect();
 			Assert.Equal(2, samples);
+		}
+
+		[Fact]
+		public void Ft3PollingGoesOnWithEarlyFirmwareAndANineMeasurementWindow() {
+			// Firmware 3 has no resolution read: the options are read at once, then the poll follows.
+			Enip ft3 = Device(Protocol.FT3);
+			ft3.StartDataDemand(10);
+			Exchange(ft3, Ft3Description(0, 3));
+			Assert.Equal(new byte[] { 1, 0x23, 0, 0 }, Ft3Request(Exchange(ft3, Ft3(0, 0, 0)), 2));
+			Assert.Equal(new byte[] { 1, 0x07 }, Ft3Request(ft3.BeforeSend(), 0));
+			ft3.Disconnect();
+
+			// A window of 9 measurements never holds the 10 that an average takes.
+			ft3 = Device(Protocol.FT3);
+			int samples = 0;
+			ft3.MeasurementDataReceived += (s, e) => samples++;
+			ft3.StartDataDemand(9);
+			Exchange(ft3, Ft3Description(0));
+			Exchange(ft3, Ft3Resolution);
+			Exchange(ft3, Ft3(0, 0, 0));
+			for (int i = 0; i < 12; i++)
+				Exchange(ft3, Ft3Sample());
+			ft3.Disconnect();
+			Assert.Equal(12, samples);
 		}
 
 		[Fact]
