@@ -33,9 +33,9 @@ namespace Ied
 		{
 			PhysicalMeaning = physicalMeaning;
 			Multiplier = multiplier;
-			// Truncates toward zero and relies on float rounding, so a multiplier whose reciprocal
-			// lands just below an integer loses one, and values above 1 give 0.
-			Divider = (ushort)(1 / multiplier);
+			// Rounds the reciprocal, which float division may leave just below an integer (999.99994
+			// for 0.001); multipliers of 2 and above give 0.
+			Divider = (ushort)System.Math.Round(1 / multiplier);
 		}
 		
 		/// <summary>

@@ -51,16 +51,16 @@ namespace Ied {
 		}
 		
 		/// <summary>
-		/// Compares boxed Values with object ==, which is reference equality, so two equal boxed
-		/// floats compare unequal; null operands throw.
+		/// Compares boxed Values with Equals, so two equal boxed floats compare equal; null operands
+		/// throw.
 		/// </summary>
 		public static bool operator ==(Quantity p1, Quantity p2) {
-			return p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning && p1.Value == p2.Value;
+			return p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning && Equals(p1.Value, p2.Value);
 		}
 		
 		public static bool operator !=(Quantity p1, Quantity p2) {
-			return (!ReferenceEquals(p1, null) && !ReferenceEquals(p2, null) && p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning && p1.Value != p2.Value)
-				|| (!ReferenceEquals(p1, null) || !ReferenceEquals(p2, null));
+			return (!ReferenceEquals(p1, null) && !ReferenceEquals(p2, null) && p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning && !Equals(p1.Value, p2.Value))
+				|| (ReferenceEquals(p1, null) != ReferenceEquals(p2, null));
 		}
 		
 		/// <summary>

@@ -28,5 +28,21 @@ namespace EnipConfigurator.Tests {
 			Assert.Equal("02.01.24 03:04:05.678", m.TimeStamp.DisplayValue);
 			Assert.Equal("02.01.24 03:04:05", m.TimeStampEnergy.DisplayValue);
 		}
+
+		[Fact]
+		public void QuantitiesOfEqualMeaningAndValueCompareEqual() {
+			var a = new MeasurementData();
+			var b = new MeasurementData();
+			a.Frequency.Value = 50f;
+			b.Frequency.Value = 50f;
+#pragma warning disable CS1718
+			Assert.False(a.Frequency != a.Frequency);
+#pragma warning restore CS1718
+			Assert.False(a.Frequency != b.Frequency);
+			Assert.True(a.Frequency == b.Frequency);
+			b.Frequency.Value = 49f;
+			Assert.True(a.Frequency != b.Frequency);
+			Assert.False(a.Frequency == b.Frequency);
+		}
 	}
 }
