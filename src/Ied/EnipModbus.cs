@@ -251,9 +251,10 @@ namespace Ied
             {
                 case RequestType.TryReadPeriodicalModbusSettings:
                     // The first connection step gives up after 5 timeouts regardless of line noise
-                    // and falls back to the shorter connect path without resetting Failures.
+                    // and falls back to the shorter connect path, which counts its own timeouts.
                     if (++Failures >= 5)
                     {
+                        Failures = 0;
                         ConnectFast();
                     }
                     else
@@ -301,6 +302,7 @@ namespace Ied
                     if (++Failures >= 2 * reliabilityFactor)
                     {
                         // Устройство не отвечает на запрос при нескольких попытках
+                        Failures = 0;
                         if (MeasurementsRequested)
                         {
                             GetModbusConfigurationData();

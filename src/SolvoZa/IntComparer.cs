@@ -20,12 +20,12 @@ namespace SolvoZa
 		/// </summary>
 		/// <param name="x">Первое сравниваемое целочисленное значение.</param>
 		/// <param name="y">Второе сравниваемое целочисленное значение.</param>
-		/// <returns>Разность двух значений с необходимым знаком.</returns>
+		/// <returns>Результат сравнения двух значений с необходимым знаком.</returns>
 		public int Compare(int x, int y)
 		{
-			// Returns y - x, so reverse = false sorts in descending order. For example, Compare(1,
-			// 3) = 2 puts 3 before 1.
-			return sign*(y - x);
+			// Compares y with x, so reverse = false sorts in descending order. For example,
+			// Compare(1, 3) = 1 puts 3 before 1.
+			return sign*y.CompareTo(x);
 		}
 	}
 }
