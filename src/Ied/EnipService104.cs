@@ -176,9 +176,12 @@ namespace Ied
             }
         }
 
+        /// <summary>
+        /// Sends an empty packet: not a byte goes into the stream, so the peer's framing stays whole.
+        /// </summary>
         private void SendZeroByte()
         {
-            this.physical.Send(new byte[1]);
+            this.physical.Send(new byte[0]);
         }
 
         /// <summary>

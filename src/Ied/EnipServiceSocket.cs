@@ -175,6 +175,11 @@ namespace Ied
                 try
                 {
                     readLength = s.EndReceive(ar);
+                    // Nothing received means that the device closed the link.
+                    if (readLength == 0)
+                    {
+                        ConnectionLost();
+                    }
                 }
                 catch (SocketException)
                 {

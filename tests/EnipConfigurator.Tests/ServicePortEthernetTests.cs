@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
 using System.Threading;
@@ -75,6 +76,63 @@ namespace EnipConfigurator.Tests
 				service.Disconnect();
 				device.Stop();
 			}
+		}
+
+		[Fact]
+		public void SendsWholeFramesOnlyAndNoticesTheDeviceClosingTheLink()
+		{
+			// The stand-in drops the link on a byte that starts no frame; the second request of a
+			// connect follows the S-frame that confirms the first.
+			OnStandIn("127.0.0.25", address => new Device(address, 4243, EnipTopBoardVersion.Third), (service, device) =>
+			{
+				var events = Events(service, "Connected", "ConnectionFailed");
+				service.Connect();
+				Assert.Equal("Connected", Next(events));
+
+				// A device that closes the link is noticed at once, not by a timer 15 s or more later.
+				device.Stop();
+				Assert.Equal("ConnectionFailed", Next(events, 5000));
+			});
+		}
+
+		/// <summary>
+		/// Runs a job of a service on the device stand-in made for a loopback address of the test's own.
+		/// </summary>
+		private static void OnStandIn(string ipAddress, Func<IPAddress, Device> create, Action<EnipService, Device> job)
+		{
+			var address = IPAddress.Parse(ipAddress);
+			var device = create(address);
+			device.Start();
+			var service = new EnipService(address, 1);
+			try
+			{
+				job(service, device);
+			}
+			finally
+			{
+				service.Disconnect();
+				device.Stop();
+			}
+		}
+
+		/// <summary>
+		/// Collects the names of the given events of the service in the order they come.
+		/// </summary>
+		private static BlockingCollection<string> Events(EnipService service, params string[] names)
+		{
+			var events = new BlockingCollection<string>();
+			foreach (var name in names)
+				typeof(EnipService).GetEvent(name).AddEventHandler(service, (EventHandler)((s, e) => events.Add(name)));
+			return events;
+		}
+
+		/// <summary>
+		/// Names the next event, or gives null where none comes in time.
+		/// </summary>
+		private static string Next(BlockingCollection<string> events, int milliseconds = 30000)
+		{
+			string name;
+			return events.TryTake(out name, milliseconds) ? name : null;
 		}
 	}
 }
