@@ -37,8 +37,8 @@ namespace Ied
 		private IEnipServiceTransport transport;
 		/// <summary>
 		/// Single in-flight request state. Every public request except WritePortConfiguration and
-		/// WriteCoefficients returns early unless this is None, and AnalyzeData routes each answer
-		/// by it.
+		/// WriteCoefficients returns early unless this is None (CancelReading also goes during a hex
+		/// read), and AnalyzeData routes each answer by it.
 		/// </summary>
 		private SentPacketType sentPacketType;
 
@@ -329,9 +329,8 @@ namespace Ied
 		/// </summary>
 		public void CancelReading()
 		{
-			// Only sends when nothing is pending, so it does nothing while a hex read is still
-			// running.
-			if (sentPacketType != SentPacketType.None)
+			// Sends when nothing is pending or while a hex read is still running.
+			if (sentPacketType != SentPacketType.None && sentPacketType != SentPacketType.HexDataReadRequest)
 				return;
 
 			sentPacketType = SentPacketType.CancelReadingRequest;
@@ -496,10 +495,11 @@ namespace Ied
 		
 		private void AnalyzeData(object sender, EnipServiceTransportEventArgs e)
 		{
-			// A deactivation reply ends any exchange and is reported as a failed connection,
-			// without clearing the pending request.
+			// A deactivation reply ends any exchange and is reported as a failed connection; the
+			// pending request is cleared, so later requests can be sent.
 			if (e.Asdu.COT == COT.Deactivation)
 			{
+				sentPacketType = SentPacketType.None;
 				if (ConnectionFailed != null)
 					ConnectionFailed(this, EventArgs.Empty);
 				return;
@@ -513,6 +513,7 @@ namespace Ied
 				case SentPacketType.CancelReadingRequest:
 					// Once a cancelled read is acknowledged, the connection is re-established from
 					// the start.
+					sentPacketType = SentPacketType.None;
 					Connect();
 					break;
 				case SentPacketType.MacAddressReadRequest:

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Threading;
 using EnipDevice;
 using Ied;
 using Ied.ExtraSettings;
+using Ied.Protocols.Iec101;
 using Xunit;
 
 namespace EnipConfigurator.Tests
@@ -93,6 +95,50 @@ namespace EnipConfigurator.Tests
 				device.Stop();
 				Assert.Equal("ConnectionFailed", Next(events, 5000));
 			});
+		}
+
+		[Fact]
+		public void ConnectsAgainAfterADeactivationReplyAndAfterACancelledRead()
+		{
+			OnStandIn("127.0.0.26", address => new Stalling(address), (service, device) =>
+			{
+				var events = Events(service, "Connected", "ConnectionFailed", "HexLineReceived", "HexDataReceived");
+				service.Connect();
+				Assert.Equal("ConnectionFailed", Next(events));
+				service.Connect();
+				Assert.Equal("Connected", Next(events));
+
+				service.ReadHex();
+				Assert.Equal("HexLineReceived", Next(events));
+				service.CancelReading();
+				Assert.Equal("Connected", Next(events));
+			});
+		}
+
+		/// <summary>
+		/// A stand-in that answers its first serial-number request with a deactivation, and sends only
+		/// the first line of a configuration read, as while the rest is on its way.
+		/// </summary>
+		private class Stalling : Device
+		{
+			private bool deactivate = true;
+
+			public Stalling(IPAddress address)
+				: base(address, 4244, EnipTopBoardVersion.Third)
+			{
+			}
+
+			protected override IEnumerable<Asdu> Operate(Asdu request)
+			{
+				if (deactivate && request.SubFunction == SubFunction.ReadSerialNumber)
+				{
+					deactivate = false;
+					return new[] { new Asdu(request.StationAddress, COT.Deactivation, request.SubFunction) };
+				}
+				if (request.COT == COT.Activation && request.SubFunction == SubFunction.ReadConfiguration)
+					return base.Operate(request).Take(1);
+				return base.Operate(request);
+			}
 		}
 
 		/// <summary>
