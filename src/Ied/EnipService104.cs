@@ -400,6 +400,12 @@ namespace Ied
                 this.forceConfirmTimer.Stop();
                 this.confirmApduTimer.Stop();
             }
+            else if (this.sentNumber == acpi.ReceivedNumber)
+            {
+                // In send mode the peer's receive number confirms the sent frames, as an S-frame does.
+                this.confirmApduTimer.Stop();
+                this.unconfirmedSent = 0;
+            }
             if (asdu == null)
             {
                 throw new ArgumentNullException();

@@ -3,11 +3,13 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using EnipDevice;
 using Ied;
 using Ied.ExtraSettings;
 using Ied.Protocols.Iec101;
+using Ied.Protocols.Iec104;
 using Xunit;
 
 namespace EnipConfigurator.Tests
@@ -113,6 +115,43 @@ namespace EnipConfigurator.Tests
 				service.CancelReading();
 				Assert.Equal("Connected", Next(events));
 			});
+		}
+
+		[Fact]
+		public void KeepsTheLinkWhereAnswersConfirmTheSentFrames()
+		{
+			// In send mode a device may confirm what it got by the receive number of its answers
+			// alone, with no S-frame; the link outlasts the 10 s wait for a confirmation.
+			var address = IPAddress.Parse("127.0.0.27");
+			var listener = new TcpListener(address, 2404);
+			listener.Start();
+			var transport = new EnipService104(address);
+			var answered = new ManualResetEvent(false);
+			transport.AnswerReceived += (s, e) => answered.Set();
+			transport.SetSendMode(12);
+			transport.Send(new Asdu(1, COT.Activation, SubFunction.ReadSerialNumber));
+			try
+			{
+				using (var peer = listener.AcceptSocket())
+				{
+					var frame = new byte[256];
+					peer.Receive(frame);
+					peer.Send(new RequestBuilder(new AcpiFormatU(AcpiFormatUCommand.StartDTConfirm)).GetBytes());
+					peer.Receive(frame);
+					peer.Send(new RequestBuilder(new AcpiFormatI(0, 1),
+						new Asdu(1, COT.RequestOrAnswer, SubFunction.ReadSerialNumber, new byte[8])).GetBytes());
+					Assert.True(answered.WaitOne(5000), "no answer");
+
+					Thread.Sleep(11000);
+					// A STOPDT act would be waiting here had the link been given up.
+					Assert.Equal(0, peer.Available);
+				}
+			}
+			finally
+			{
+				transport.Disconnect();
+				listener.Stop();
+			}
 		}
 
 		/// <summary>
