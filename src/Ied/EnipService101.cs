@@ -287,6 +287,9 @@ namespace Ied
 
         private void responseTimeOut_Elapsed(object sender, ElapsedEventArgs e)
         {
+            // A frame cut short is dropped, so the next reply starts a frame of its own.
+            this.IncomingData = null;
+            this.temp = null;
             if (this.ResponseTimedOut != null)
             {
                 this.ResponseTimedOut(this, EnipServiceTransportEventArgs.Empty);
