@@ -46,6 +46,16 @@ namespace EnipConfigurator.Tests {
 		}
 
 		[Fact]
+		public void Ft3AnswerWhoseFirstThreeByteChunkStartsWithTheLeadByteComesBackWhole() {
+			var ft3 = Ft3AfterRequest();
+
+			Assert.Equal(DataProcessResult.Part, ft3.Process(new byte[] { 0xFF }.Concat(Ft3Answer.Take(2)).ToArray()));
+			Assert.Equal(DataProcessResult.Full, ft3.Process(Ft3Answer.Skip(2).ToArray()));
+
+			Assert.True(ft3.CrcCheck);
+		}
+
+		[Fact]
 		public void Ft3AnswerWithACorruptedBlockIsRefused() {
 			var ft3 = Ft3AfterRequest();
 			var answer = (byte[])Ft3Answer.Clone();
@@ -101,6 +111,17 @@ namespace EnipConfigurator.Tests {
 			Assert.Equal(SubFunction.WriteInfo, answer.Asdu.SubFunction);
 			Assert.Equal(7, answer.Asdu.StationAddress);
 			Assert.Equal(new byte[] { 0x11, 0x22 }, answer.Asdu.Data);
+		}
+
+		[Fact]
+		public void Iec104SequenceNumbersKeepTheLastValue32767() {
+			var i = new AnswerAnalyzer(new Iec104Request(new AcpiFormatI(32767, 32767),
+				new Asdu(7, COT.Activation, SubFunction.ReadInfo)).GetBytes());
+			var s = new AnswerAnalyzer(new Iec104Request(new AcpiFormatS(32767)).GetBytes());
+
+			Assert.Equal(32767, Assert.IsType<AcpiFormatI>(i.Acpi).SentNumber);
+			Assert.Equal(32767, ((AcpiFormatI)i.Acpi).ReceivedNumber);
+			Assert.Equal(32767, Assert.IsType<AcpiFormatS>(s.Acpi).ReceivedNumber);
 		}
 
 		[Fact]

@@ -90,7 +90,7 @@ namespace Ied.Protocols.FT3
 
             if (Response == null)
             {
-                if (length < 3 || Buffer != null)
+                if (length < (data[0] == 0xff ? 4 : 3) || Buffer != null)
                 {
                     if (Buffer == null)
                     {

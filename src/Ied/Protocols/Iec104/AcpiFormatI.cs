@@ -62,12 +62,12 @@ namespace Ied.Protocols.Iec104
 
 
         /// <summary>
-        /// Out-of-range values (32767 and up) become 0. Doubling leaves bit 0 clear, which marks
+        /// Out-of-range values (32768 and up) become 0. Doubling leaves bit 0 clear, which marks
         /// the frame as I-format.
         /// </summary>
         private void SetSentNumber(ushort value)
         {
-            if (value < (2 << 14) - 1)
+            if (value < (2 << 14))
             {
                 ns = value;
             }
@@ -81,7 +81,7 @@ namespace Ied.Protocols.Iec104
 
         private void SetReceivedNumber(ushort value)
         {
-            if (value < (2 << 14) - 1)
+            if (value < (2 << 14))
             {
                 nr = value;
             }

@@ -60,12 +60,12 @@ namespace Ied.Protocols.Iec104
 
 
         /// <summary>
-        /// Values of 32767 and above are replaced by 0 (2 &lt;&lt; 14 is 32768). Stored doubled so
+        /// Values of 32768 and above are replaced by 0 (2 &lt;&lt; 14 is 32768). Stored doubled so
         /// bit 0 stays free.
         /// </summary>
         private void SetReceivedNumber(ushort value)
         {
-            if (value < (2 << 14) - 1)
+            if (value < (2 << 14))
             {
                 nr = value;
             }
