@@ -347,7 +347,7 @@ namespace EnipConfigurator
 		}
 
 		/// <summary>
-		/// Starts a request of the service. A serial port that does not open throws here.
+		/// Starts a request of the service. What the request throws closes the service with a port error.
 		/// </summary>
 		private void Request(MethodInvoker request, string text)
 		{

@@ -5,7 +5,7 @@ namespace Ied
 {
     /// <summary>
     /// SerialPort link with 8 data bits and one stop bit. With an empty port name no port is
-    /// created and sends are dropped.
+    /// created: Connect reports a failure, SetConnection does nothing and sends are dropped.
     /// </summary>
     public class EnipServiceSerial : IEnipServicePhysical
     {
@@ -56,15 +56,20 @@ namespace Ied
 
         public void Connect()
         {
-            if (!this.port.IsOpen)
+            // A port that is missing or busy stays closed, and ConnectionFailed reports it.
+            if (this.port != null && !this.port.IsOpen)
             {
-                this.port.Open();
+                try
+                {
+                    this.port.Open();
+                }
+                catch { }
             }
-            if (this.port.IsOpen && this.Connected != null)
+            if (this.IsConnected && this.Connected != null)
             {
                 this.Connected(this, EnipServicePhysicalEventArgs.Empty);
             }
-            else if (!this.port.IsOpen && this.ConnectionFailed != null)
+            else if (!this.IsConnected && this.ConnectionFailed != null)
             {
                 this.ConnectionFailed(this, EnipServicePhysicalEventArgs.Empty);
             }
@@ -80,6 +85,10 @@ namespace Ied
 
         public void SetConnection(string portName, int baudRate, Parity parity)
         {
+            if (this.port == null)
+            {
+                return;
+            }
             if (this.port.IsOpen)
             {
                 this.port.Close();

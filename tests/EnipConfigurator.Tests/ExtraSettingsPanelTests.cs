@@ -73,6 +73,21 @@ namespace EnipConfigurator.Tests
 		}
 
 		[Fact]
+		public void SaysSoWhereTheSerialPortIsMissing()
+		{
+			var device = NewDevice();
+			device.ServiceConnectionType = EnipServiceConnectionType.Serial;
+			device.ServicePortName = "COM99";
+			using (var form = Host(device))
+			{
+				Click(form, "btnConnect");
+				WaitFor(form, () => Find(form, "btnConnect").Enabled);
+				Assert.Equal("Нет связи с прибором по служебному порту", Find(form, "lStatus").Text);
+				Assert.False(Find(form, "btnDisconnect").Enabled);
+			}
+		}
+
+		[Fact]
 		public void TakesTheEthernetSettingsOnOkOnly()
 		{
 			var device = NewDevice();
