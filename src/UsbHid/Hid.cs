@@ -693,9 +693,9 @@ namespace UsbHid
         private bool Write(byte[] output, int delay, out uint bytesWritten)
         {
             // выполняем запись
-            NativeMethods.WriteFile(handle, output, (uint)output.Length, out bytesWritten, IntPtr.Zero);
+            bool result = NativeMethods.WriteFile(handle, output, (uint)output.Length, out bytesWritten, IntPtr.Zero);
             // проверяем результат операции
-            return CheckLastError();
+            return result || CheckLastError();
         }
 
         /// <summary>
@@ -741,9 +741,9 @@ namespace UsbHid
         {
             input = new byte[capabilities.InputReportByteLength];
             // выполняем чтение
-            NativeMethods.ReadFile(handle, input, (uint)input.Length, out bytesRead, IntPtr.Zero);
+            bool result = NativeMethods.ReadFile(handle, input, (uint)input.Length, out bytesRead, IntPtr.Zero);
             // проверяем результат операции
-            return CheckLastError();
+            return result || CheckLastError();
         }
 
         /// <summary>
@@ -803,8 +803,8 @@ namespace UsbHid
         private bool CheckLastError()
         {
             bool result = false;
-            // Reads the error the last native call left behind, even when that call succeeded, so
-            // the error code decides the result rather than the return value.
+            // Reads the error the last native call left behind. Blocking reads and writes ask only
+            // when they fail; for asynchronous ones the error code decides the result.
             switch (Marshal.GetLastWin32Error())
             {
                 case ERROR_NO_TOKEN:
