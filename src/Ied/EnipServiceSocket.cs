@@ -65,7 +65,7 @@ namespace Ied
         }
         public void Disconnect()
         {
-            if (!this.client.Connected && !this.connecting)
+            if (this.client == null)
             {
                 return;
             }

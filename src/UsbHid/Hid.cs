@@ -170,28 +170,28 @@ namespace UsbHid
 
         /// <summary>
         /// Registration needs a window handle, so when the handle does not exist yet it is deferred
-        /// to HandleCreated. The returned notification handle is not kept, and unregistering is
-        /// passed the form handle instead.
+        /// to HandleCreated. The returned notification handle is kept for unregistering.
         /// </summary>
         public static void RegisterDeviceNotification(Form form)
         {
+            IntPtr notification = IntPtr.Zero;
             if (form.IsHandleCreated)
             {
-                RegisterDeviceNotification(form.Handle, GetHidGuid());
+                notification = RegisterDeviceNotification(form.Handle, GetHidGuid());
             }
             else
             {
                 form.HandleCreated += delegate
                 {
                     // регистрируем уведомление об изменении устройства для формы
-                    RegisterDeviceNotification(form.Handle, GetHidGuid());
+                    notification = RegisterDeviceNotification(form.Handle, GetHidGuid());
                 };
             }
 
             form.FormClosed += delegate
             {
                 // отменяем регистрацию
-                UnregisterDeviceNotification(form.Handle);
+                UnregisterDeviceNotification(notification);
             };
         }
 
@@ -407,10 +407,10 @@ namespace UsbHid
 
             if (!NativeMethods.HidP_GetCaps(preparsedData, out result))
             {
-                // The error is deferred and thrown after GetCaps. The preparsed data is not freed
-                // either way.
+                // The error is deferred and thrown once the preparsed data is freed.
                 error = new Win32Exception("Could not get HID capabilities", GetLastErrorException());
             }
+            NativeMethods.HidD_FreePreparsedData(preparsedData);
 
             if (error != null)
             {
@@ -848,11 +848,11 @@ namespace UsbHid
 
             if (!string.IsNullOrEmpty(path))
             {
-                // Takes the four hex digits after "vid_" and "pid_". A path without these
+                // Takes the four hex digits after "vid_" and "pid_" in any case. A path without these
                 // substrings makes IndexOf return -1, and then characters from index 3 are read. A
                 // failed parse leaves 0, not -1.
-                string vid = path.Substring(path.IndexOf("vid") + 4, 4);
-                string pid = path.Substring(path.IndexOf("pid") + 4, 4);
+                string vid = path.Substring(path.IndexOf("vid", StringComparison.OrdinalIgnoreCase) + 4, 4);
+                string pid = path.Substring(path.IndexOf("pid", StringComparison.OrdinalIgnoreCase) + 4, 4);
                 int.TryParse(vid, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out vendorId);
                 int.TryParse(pid, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out productId);
             }

@@ -40,6 +40,9 @@ namespace UsbHid {
 		[DllImport("hid.dll", SetLastError = true)]
 		internal static extern bool HidD_GetPreparsedData(SafeFileHandle device, out IntPtr preparsedData);
 
+		[DllImport("hid.dll", SetLastError = true)]
+		internal static extern bool HidD_FreePreparsedData(IntPtr preparsedData);
+
 		/// <summary>
 		/// Возвращает NTSTATUS; как bool любое ненулевое значение, в том числе код ошибки, даёт true.
 		/// </summary>

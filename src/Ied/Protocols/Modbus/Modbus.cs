@@ -102,14 +102,14 @@ namespace Ied.Protocols.Modbus
                         {
                             case 0x01:
                             case 0x03:
-                                // For reads, byte 5 of the request is the low byte of the
-                                // quantity. Registers take 2 bytes each; coils are packed 8 to a
-                                // byte. Example: 10 coils give 2 bytes.
+                                // For reads, bytes 4 and 5 of the request are the quantity; up to
+                                // 125 registers need byte 5 alone. Registers take 2 bytes each;
+                                // coils are packed 8 to a byte. Example: 10 coils give 2 bytes.
                                 int byteCount = Request[5] * 2;
 
                                 if (Request[1] == 0x01)
                                 {
-                                    byteCount = (int)Math.Ceiling(Request[5] / 8.0);
+                                    byteCount = (int)Math.Ceiling((Request[4] * 256 + Request[5]) / 8.0);
                                 }
 
                                 if (data[2] == byteCount)
