@@ -176,9 +176,12 @@ namespace Ied
             }
         }
 
+        /// <summary>
+        /// Sends an empty packet: not a byte goes into the stream, so the peer's framing stays whole.
+        /// </summary>
         private void SendZeroByte()
         {
-            this.physical.Send(new byte[1]);
+            this.physical.Send(new byte[0]);
         }
 
         /// <summary>
@@ -396,6 +399,12 @@ namespace Ied
             {
                 this.forceConfirmTimer.Stop();
                 this.confirmApduTimer.Stop();
+            }
+            else if (this.sentNumber == acpi.ReceivedNumber)
+            {
+                // In send mode the peer's receive number confirms the sent frames, as an S-frame does.
+                this.confirmApduTimer.Stop();
+                this.unconfirmedSent = 0;
             }
             if (asdu == null)
             {

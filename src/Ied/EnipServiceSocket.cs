@@ -65,7 +65,7 @@ namespace Ied
         }
         public void Disconnect()
         {
-            if (!this.client.Connected && !this.connecting)
+            if (this.client == null)
             {
                 return;
             }
@@ -175,6 +175,11 @@ namespace Ied
                 try
                 {
                     readLength = s.EndReceive(ar);
+                    // Nothing received means that the device closed the link.
+                    if (readLength == 0)
+                    {
+                        ConnectionLost();
+                    }
                 }
                 catch (SocketException)
                 {

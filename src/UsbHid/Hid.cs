@@ -170,28 +170,28 @@ namespace UsbHid
 
         /// <summary>
         /// Registration needs a window handle, so when the handle does not exist yet it is deferred
-        /// to HandleCreated. The returned notification handle is not kept, and unregistering is
-        /// passed the form handle instead.
+        /// to HandleCreated. The returned notification handle is kept for unregistering.
         /// </summary>
         public static void RegisterDeviceNotification(Form form)
         {
+            IntPtr notification = IntPtr.Zero;
             if (form.IsHandleCreated)
             {
-                RegisterDeviceNotification(form.Handle, GetHidGuid());
+                notification = RegisterDeviceNotification(form.Handle, GetHidGuid());
             }
             else
             {
                 form.HandleCreated += delegate
                 {
                     // регистрируем уведомление об изменении устройства для формы
-                    RegisterDeviceNotification(form.Handle, GetHidGuid());
+                    notification = RegisterDeviceNotification(form.Handle, GetHidGuid());
                 };
             }
 
             form.FormClosed += delegate
             {
                 // отменяем регистрацию
-                UnregisterDeviceNotification(form.Handle);
+                UnregisterDeviceNotification(notification);
             };
         }
 
@@ -407,10 +407,10 @@ namespace UsbHid
 
             if (!NativeMethods.HidP_GetCaps(preparsedData, out result))
             {
-                // The error is deferred and thrown after GetCaps. The preparsed data is not freed
-                // either way.
+                // The error is deferred and thrown once the preparsed data is freed.
                 error = new Win32Exception("Could not get HID capabilities", GetLastErrorException());
             }
+            NativeMethods.HidD_FreePreparsedData(preparsedData);
 
             if (error != null)
             {
@@ -693,9 +693,9 @@ namespace UsbHid
         private bool Write(byte[] output, int delay, out uint bytesWritten)
         {
             // выполняем запись
-            NativeMethods.WriteFile(handle, output, (uint)output.Length, out bytesWritten, IntPtr.Zero);
+            bool result = NativeMethods.WriteFile(handle, output, (uint)output.Length, out bytesWritten, IntPtr.Zero);
             // проверяем результат операции
-            return CheckLastError();
+            return result || CheckLastError();
         }
 
         /// <summary>
@@ -741,9 +741,9 @@ namespace UsbHid
         {
             input = new byte[capabilities.InputReportByteLength];
             // выполняем чтение
-            NativeMethods.ReadFile(handle, input, (uint)input.Length, out bytesRead, IntPtr.Zero);
+            bool result = NativeMethods.ReadFile(handle, input, (uint)input.Length, out bytesRead, IntPtr.Zero);
             // проверяем результат операции
-            return CheckLastError();
+            return result || CheckLastError();
         }
 
         /// <summary>
@@ -803,8 +803,8 @@ namespace UsbHid
         private bool CheckLastError()
         {
             bool result = false;
-            // Reads the error the last native call left behind, even when that call succeeded, so
-            // the error code decides the result rather than the return value.
+            // Reads the error the last native call left behind. Blocking reads and writes ask only
+            // when they fail; for asynchronous ones the error code decides the result.
             switch (Marshal.GetLastWin32Error())
             {
                 case ERROR_NO_TOKEN:
@@ -848,11 +848,11 @@ namespace UsbHid
 
             if (!string.IsNullOrEmpty(path))
             {
-                // Takes the four hex digits after "vid_" and "pid_". A path without these
+                // Takes the four hex digits after "vid_" and "pid_" in any case. A path without these
                 // substrings makes IndexOf return -1, and then characters from index 3 are read. A
                 // failed parse leaves 0, not -1.
-                string vid = path.Substring(path.IndexOf("vid") + 4, 4);
-                string pid = path.Substring(path.IndexOf("pid") + 4, 4);
+                string vid = path.Substring(path.IndexOf("vid", StringComparison.OrdinalIgnoreCase) + 4, 4);
+                string pid = path.Substring(path.IndexOf("pid", StringComparison.OrdinalIgnoreCase) + 4, 4);
                 int.TryParse(vid, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out vendorId);
                 int.TryParse(pid, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out productId);
             }
