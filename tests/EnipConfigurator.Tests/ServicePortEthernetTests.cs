@@ -21,33 +21,29 @@ namespace EnipConfigurator.Tests
 		{
 			// The client always connects to port 2404; a loopback address of its own keeps this test
 			// apart from any other stand-in.
-			var address = IPAddress.Parse("127.0.0.24");
-			var device = new Device(address, 4242, EnipTopBoardVersion.Third);
-			device.Start();
-			var service = new EnipService(address, 1);
-			var done = new AutoResetEvent(false);
-			string outcome = null;
-			EventHandler On(string name)
+			OnStandIn("127.0.0.24", address => new Device(address, 4242, EnipTopBoardVersion.Third), (service, device) =>
 			{
-				return (s, e) => { outcome = name; done.Set(); };
-			}
-			string Run(Action request)
-			{
-				outcome = null;
-				request();
-				Assert.True(done.WaitOne(30000), "no answer");
-				return outcome;
-			}
-			service.Connected += On("Connected");
-			service.ConnectionFailed += On("ConnectionFailed");
-			service.HexDataReceived += On("HexDataReceived");
-			service.CoefficientsWritten += On("CoefficientsWritten");
-			service.PortConfigurationWritten += On("PortConfigurationWritten");
-			service.HexDataWritten += On("HexDataWritten");
-			service.HexDataWriteErrorOccurred += On("HexDataWriteErrorOccurred");
+				var done = new AutoResetEvent(false);
+				string outcome = null;
+				EventHandler On(string name)
+				{
+					return (s, e) => { outcome = name; done.Set(); };
+				}
+				string Run(Action request)
+				{
+					outcome = null;
+					request();
+					Assert.True(done.WaitOne(30000), "no answer");
+					return outcome;
+				}
+				service.Connected += On("Connected");
+				service.ConnectionFailed += On("ConnectionFailed");
+				service.HexDataReceived += On("HexDataReceived");
+				service.CoefficientsWritten += On("CoefficientsWritten");
+				service.PortConfigurationWritten += On("PortConfigurationWritten");
+				service.HexDataWritten += On("HexDataWritten");
+				service.HexDataWriteErrorOccurred += On("HexDataWriteErrorOccurred");
 
-			try
-			{
 				Assert.Equal("Connected", Run(service.Connect));
 				Assert.Equal(4242u, service.Serial);
 				Assert.Same(EnipTopBoardVersion.Third, service.EnipVersion);
@@ -74,12 +70,7 @@ namespace EnipConfigurator.Tests
 				Assert.Equal("HexDataReceived", Run(service.ReadHex));
 				settings = new HexIniConverter(EnipTopBoardVersion.Third).ReadHexLines(service.HexLines);
 				Assert.Equal(new byte[] { 10, 1, 2, 3 }, settings.IPAddress1.Value);
-			}
-			finally
-			{
-				service.Disconnect();
-				device.Stop();
-			}
+			});
 		}
 
 		[Fact]
