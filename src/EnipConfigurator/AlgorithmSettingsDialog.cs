@@ -1649,7 +1649,7 @@ namespace EnipConfigurator
         private System.Windows.Forms.Panel pBrightColor4;
         private System.Windows.Forms.Panel pBrightColor3;
         private System.Windows.Forms.Panel pBrightColor2;
-        private TalneZo tabControl;
+        private EsTabControl tabControl;
         private System.Windows.Forms.TabPage tpAlgorithms;
         private System.Windows.Forms.TabPage tabPage2;
         private System.Windows.Forms.SplitContainer scMain;
@@ -1741,7 +1741,7 @@ namespace EnipConfigurator
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.Exit = new System.Windows.Forms.ToolStripMenuItem();
             this.pPadding = new System.Windows.Forms.Panel();
-            this.tabControl = new SolvoZa.TalneZo();
+            this.tabControl = new SolvoZa.EsTabControl();
             this.tpAlgorithms = new System.Windows.Forms.TabPage();
             this.scAlgorithms = new System.Windows.Forms.SplitContainer();
             this.panel6 = new System.Windows.Forms.Panel();

@@ -42,7 +42,7 @@ namespace EnipConfigurator
 		private System.Windows.Forms.ToolStripMenuItem cmiWriteCoefficients;
 		private System.Windows.Forms.ContextMenuStrip cmsDataGridView;
 		private System.Windows.Forms.ToolStripMenuItem cmiDiscreteControl;
-		private SolvoZa.TalneZo tabControl;
+		private SolvoZa.EsTabControl tabControl;
 		private System.Windows.Forms.TabPage tpConfiguration;
 		private System.Windows.Forms.Label lName;
 		private System.Windows.Forms.TabPage tpMeasurementData;
@@ -147,7 +147,7 @@ namespace EnipConfigurator
 			this.lSerialNumber = new System.Windows.Forms.ToolStripStatusLabel();
 			this.splitContainer = new System.Windows.Forms.SplitContainer();
 			this.treeView = new System.Windows.Forms.TreeView();
-			this.tabControl = new SolvoZa.TalneZo();
+			this.tabControl = new SolvoZa.EsTabControl();
 			this.tpConfiguration = new System.Windows.Forms.TabPage();
 			this.pExtra = new ExtraSettingsPanel();
 			this.pConfiguration = new System.Windows.Forms.Panel();

@@ -39,7 +39,7 @@ namespace EnipConfigurator
 		private ColumnHeader columnHeader2;
 		private ColumnHeader columnHeader3;
 		private ColumnHeader columnHeader4;
-		private TalneZo tabControl;
+		private EsTabControl tabControl;
 		private TabPage tabPage1;
 		private TabPage tabPage2;
 		private Panel panel4;
@@ -699,7 +699,7 @@ namespace EnipConfigurator
 			this.nudPeriodicalModbusInterval = new System.Windows.Forms.NumericUpDown();
 			this.label10 = new System.Windows.Forms.Label();
 			this.nudPeriodicalModbusEndingAddress = new System.Windows.Forms.NumericUpDown();
-			this.tabControl = new SolvoZa.TalneZo();
+			this.tabControl = new SolvoZa.EsTabControl();
 			this.tabPage1 = new System.Windows.Forms.TabPage();
 			this.tabPage2 = new System.Windows.Forms.TabPage();
 			this.panel4 = new System.Windows.Forms.Panel();

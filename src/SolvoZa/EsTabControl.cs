@@ -5,7 +5,7 @@ namespace SolvoZa
 	/// <summary>
 	/// Adds nothing to TabControl, so members added here apply to every use of this type.
 	/// </summary>
-	public class TalneZo : TabControl
+	public class EsTabControl : TabControl
 	{
 	}
 }
