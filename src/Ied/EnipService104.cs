@@ -179,7 +179,7 @@ namespace Ied
         /// <summary>
         /// Sends an empty packet: not a byte goes into the stream, so the peer's framing stays whole.
         /// </summary>
-        private void SendZeroByte()
+        private void SendEmptyPacket()
         {
             this.physical.Send(new byte[0]);
         }
@@ -386,7 +386,7 @@ namespace Ied
             {
                 this.unconfirmedSent = 0;
             }
-            this.SendZeroByte();
+            this.SendEmptyPacket();
             if (this.ConfirmationReceived != null)
             {
                 this.ConfirmationReceived(this, null);
