@@ -8,8 +8,7 @@ namespace Ied
     public class EnipMacAddress
     {
         /// <summary>
-        /// Second byte of every address this class reads or writes. The code also uses the literal
-        /// value 0xE1 directly.
+        /// Second byte of every address this class reads or writes.
         /// </summary>
         private const Byte Type = 0xE1;
 
@@ -108,7 +107,7 @@ namespace Ied
             Byte[] serial = BitConverter.GetBytes(this.SerialNumber);
 
             // value[0] stays 0, which matches the 0x00 check in RestoreFromBinaryData.
-            value[1] = 0xE1;
+            value[1] = Type;
             value[2] = (Byte)this.ProductionMonth;
             // The modulus is 1000 here, while ToString uses 100. For a year such as 2023 the
             // result is 23 both times, because 1000 keeps 23 and the mask keeps it within a byte.
@@ -128,7 +127,7 @@ namespace Ied
         {
             // The first two bytes must be 00 and E1. Anything else is rejected before any field is
             // changed.
-            if (value[index + 0] != 0x00 || value[index + 1] != 0xE1)
+            if (value[index + 0] != 0x00 || value[index + 1] != Type)
                 throw new InvalidOperationException("Массив данных не соответствует формату MAC-адреса ЭНИП");
             index += 2;
 

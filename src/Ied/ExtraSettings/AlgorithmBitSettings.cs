@@ -84,9 +84,9 @@ namespace Ied.ExtraSettings
 		/// </summary>
 		public void SetValue(string value)
 		{
-			if (value.Length != 8)
+			if (value.Length != BitCount)
 				throw new ArgumentException("Строка должна содержать 8 символов", value);
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < BitCount; i++)
 			{
 				if (value[i] != '0' && value[i] != '1')
 					throw new FormatException("Неверный формат строки");

@@ -204,7 +204,7 @@ namespace Ied.Protocols.FT3
                     break;
                 }
 
-                commandStartIndex += 14 + 2;
+                commandStartIndex += PayloadMaxLength + 2;
             }
             
             if (!crcCheck)

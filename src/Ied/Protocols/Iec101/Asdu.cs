@@ -130,7 +130,7 @@ namespace Ied.Protocols.Iec101
 
             if (_data != null)
             {
-                _data.CopyTo(result, 9);
+                _data.CopyTo(result, ControlLength);
             }
 
             return result;

@@ -2,7 +2,7 @@ namespace Ied.Protocols.Iec104
 {
     public abstract class Acpi
     {
-        private byte[] packet = new byte[4];
+        private byte[] packet = new byte[Length];
 
         /// <summary>
         /// Формат ACPI.

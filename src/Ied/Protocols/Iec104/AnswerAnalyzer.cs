@@ -43,7 +43,7 @@ namespace Ied.Protocols.Iec104
                 case AcpiFormat.FormatI:
                     acpi = new AcpiFormatI(data, 2);
                     // ASDU length is the frame length field minus the 4 APCI bytes.
-                    asdu = new Asdu(data, 6, data[1] - 4);
+                    asdu = new Asdu(data, 6, data[1] - Iec104.Acpi.Length);
                     break;
             }
         }

@@ -23,7 +23,7 @@ namespace Ied.Protocols.Iec104
             {
                 packet = new byte[6];
                 packet[0] = PacketHeader;
-                packet[1] = 4;
+                packet[1] = Acpi.Length;
                 acpi.GetBytes().CopyTo(packet, 2);
             }
         }
@@ -33,7 +33,7 @@ namespace Ied.Protocols.Iec104
             packet = new byte[6 + asdu.Length];
             packet[0] = PacketHeader;
             // The length is a single byte, so an ASDU longer than 251 bytes would wrap.
-            packet[1] = (byte)(4 + asdu.Length);
+            packet[1] = (byte)(Acpi.Length + asdu.Length);
             acpi.GetBytes().CopyTo(packet, 2);
             asdu.GetBytes().CopyTo(packet, 6);
         }
