@@ -838,7 +838,7 @@ namespace Ied
             {
                 measurementsBinaryData[i + readWriteIndex] = data[i + 3];
             }
-            readWriteIndex += (ushort)received;
+            readWriteIndex += received;
             int registerIndex = readWriteIndex / 2;
             // The float read is taken as complete after one reply. The integer read keeps
             // requesting the remaining registers until the window is full.

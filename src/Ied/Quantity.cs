@@ -38,7 +38,7 @@ namespace Ied {
 			
 			if (ValueType == typeof(DateTime)) {
 				// DateTime quantities start at default(DateTime), which DisplayValue shows as "—".
-				Value = (DateTime)default(DateTime);
+				Value = default(DateTime);
 			}
 		}
 		
