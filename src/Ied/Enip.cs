@@ -202,8 +202,8 @@ namespace Ied
         /// </summary>
         public Enip()
         {
-            // Auto-reset event that is never set in the code shown. The WaitOne(20) calls that use
-            // it therefore act as fixed delays of about 20 ms.
+            // Auto-reset event that is never set anywhere. The WaitOne(20) calls that use it
+            // therefore act as fixed delays of about 20 ms.
             this.WaitHandle = new AutoResetEvent(false);
             this.Description = new EnipDescription();
             this.mList = new List<MeasurementData>(0);
@@ -693,8 +693,7 @@ namespace Ied
         /// </summary>
         protected virtual void OnProtocolChanged()
         {
-            // Waits about 20 ms before raising the event, because WaitHandle is not set in the
-            // code shown.
+            // Waits about 20 ms before raising the event, because WaitHandle is never set.
             this.WaitHandle.WaitOne(20, false);
             EventHandler handler = this.ProtocolChanged;
             if (handler != null)
