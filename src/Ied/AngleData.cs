@@ -102,7 +102,7 @@ namespace Ied
             var ub = (float)m.FirstHarmonicPhaseBVoltage.Value;
             var uc = (float)m.FirstHarmonicPhaseCVoltage.Value;
 
-            var uab = (float)m.LineVoltageAC.Value;
+            var uac = (float)m.LineVoltageAC.Value;
             var ubc = (float)m.LineVoltageBC.Value;
 
             var pa = (float)m.FirstHarmonicPhaseAActivePower.Value;
@@ -119,18 +119,18 @@ namespace Ied
 
 			// Each angle comes from the phase voltages on both ends and the line voltage between
 			// them.
-			float uabAngle = CalcLineLineVoltageAngle(uc, ua, uab);
+			float uacAngle = CalcLineLineVoltageAngle(uc, ua, uac);
 			float ubcAngle = CalcLineLineVoltageAngle(ub, uc, ubc);
-			float ucaAngle=0;
+			float uabAngle=0;
 			float iaUaAngle=0;
             float ibUbAngle = 0;
             float icUcAngle = 0;
 			
             // A zero phase voltage or a cosine outside [-1, 1] gives NaN or infinity; it is
             // reported as 0.
-            if(IsInfinityOrNaN(uabAngle))
+            if(IsInfinityOrNaN(uacAngle))
             {
-                uabAngle = 0;
+                uacAngle = 0;
             }
 
             if(IsInfinityOrNaN(ubcAngle))
@@ -140,9 +140,9 @@ namespace Ied
 			// The three angles between phase voltages add up to a full turn, so the third follows
 			// from the other two. For example, 2π - 2π/3 - 2π/3 = 2π/3. It is skipped if either
 			// known angle was reset to 0.
-			if (uabAngle != 0 && ubcAngle != 0)
+			if (uacAngle != 0 && ubcAngle != 0)
 			{
-				ucaAngle = Rad360 - uabAngle - ubcAngle;
+				uabAngle = Rad360 - uacAngle - ubcAngle;
 			}
 			
 			// With no voltage or current the power factor means nothing, so the angle stays 0.
@@ -191,9 +191,9 @@ namespace Ied
                 icUcAngle *= System.Math.Sign(qc);
             }
 
-		   ret.ABVoltageAngle.Value = ucaAngle;
+		   ret.ABVoltageAngle.Value = uabAngle;
 		   ret.BCVoltageAngle.Value = ubcAngle;
-		   ret.ACVoltageAngle.Value = uabAngle;
+		   ret.ACVoltageAngle.Value = uacAngle;
 		   ret.AVoltageCurrentAngle.Value = iaUaAngle;
            ret.BVoltageCurrentAngle.Value = ibUbAngle;
            ret.CVoltageCurrentAngle.Value = icUcAngle;  
