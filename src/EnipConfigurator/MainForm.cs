@@ -11,8 +11,6 @@ using static Ied.Protocol;
 using SolvoZa;
 using UsbHid;
 
-using SolvoZa;
-
 namespace EnipConfigurator
 {
 	public partial class MainForm : Form
