@@ -406,7 +406,7 @@ namespace EnipConfigurator
 			this.cmbBaudRateMin.SelectedIndexChanged -= this.cmbBaudRateMin_SelectedIndexChanged;
 			if (this.cmbBaudRateMin.Items.Contains(this.baudRateMin))
 			{
-				this.cmbBaudRateMin.SelectedItem = (int)this.baudRateMin;
+				this.cmbBaudRateMin.SelectedItem = this.baudRateMin;
 			}
 			else
 			{

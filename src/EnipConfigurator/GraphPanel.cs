@@ -69,7 +69,7 @@ namespace EnipConfigurator
 				PhysicalMeaning = definitions[0].PhysicalMeaning;
 				Graphs = new List<Graph>();
 
-				switch ((Phase)definitions[0].Phase)
+				switch (definitions[0].Phase)
 				{
 					case Phase.A:
 					case Phase.B:
@@ -96,7 +96,7 @@ namespace EnipConfigurator
 					// become graphs; the view may end up with no graphs.
 					if ((definition.ValueType == typeof(float)) &&
 						(definition.PhysicalMeaning == PhysicalMeaning) &&
-						(phaces.Contains((Phase)definition.Phase)) &&
+						(phaces.Contains(definition.Phase)) &&
 						(!consumedDefinitions.Contains(definition)))
 					{
 						consumedDefinitions.Add(definition);
@@ -230,7 +230,7 @@ namespace EnipConfigurator
 					}
 				}
 
-				switch ((Phase)Definition.Phase)
+				switch (Definition.Phase)
 				{
 					case Phase.A:
 					case Phase.AB:

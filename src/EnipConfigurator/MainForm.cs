@@ -41,7 +41,7 @@ namespace EnipConfigurator
 		{
 			this.InitializeComponent();
 
-			Hid.RegisterDeviceNotification(this as Form);
+			Hid.RegisterDeviceNotification(this);
 
 			treeNodeLabelEditCancel = true;
 

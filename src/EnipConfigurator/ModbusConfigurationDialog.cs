@@ -172,7 +172,7 @@ namespace EnipConfigurator
 			{
 				// A clone keeps edits from changing the shared default instance. A cached device
 				// table, by contrast, is edited in place.
-				configuration = ModbusAddressConfiguration.BaseModelDefault.Clone() as ModbusAddressConfiguration;
+				configuration = ModbusAddressConfiguration.BaseModelDefault.Clone();
 			}
 			else
 			{
@@ -1639,7 +1639,7 @@ namespace EnipConfigurator
 		{
 			if (RestoreDefaultConfirmed())
 			{
-				configuration = ModbusAddressConfiguration.BaseModelDefault.Clone() as ModbusAddressConfiguration;
+				configuration = ModbusAddressConfiguration.BaseModelDefault.Clone();
 				UpdateGUI();
 				SetStatusMessage("Восстановлены параметры по умолчанию");
 			}
@@ -1649,7 +1649,7 @@ namespace EnipConfigurator
 		{
 			if (RestoreDefaultConfirmed())
 			{
-				configuration = ModbusAddressConfiguration.IndicatorCompatible.Clone() as ModbusAddressConfiguration;
+				configuration = ModbusAddressConfiguration.IndicatorCompatible.Clone();
 				UpdateGUI();
 				SetStatusMessage("Восстановлены параметры по умолчанию");
 			}
@@ -1659,7 +1659,7 @@ namespace EnipConfigurator
 		{
 			if (RestoreDefaultConfirmed())
 			{
-				configuration = ModbusAddressConfiguration.ExtendedModelDefault.Clone() as ModbusAddressConfiguration;
+				configuration = ModbusAddressConfiguration.ExtendedModelDefault.Clone();
 				UpdateGUI();
 				SetStatusMessage("Восстановлены параметры по умолчанию");
 			}
@@ -1669,7 +1669,7 @@ namespace EnipConfigurator
 		{
 			if (RestoreDefaultConfirmed())
 			{
-				configuration = ModbusAddressConfiguration.BaseModelOld.Clone() as ModbusAddressConfiguration;
+				configuration = ModbusAddressConfiguration.BaseModelOld.Clone();
 				UpdateGUI();
 				SetStatusMessage("Восстановлены параметры по умолчанию");
 			}
