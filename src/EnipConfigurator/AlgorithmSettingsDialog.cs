@@ -639,13 +639,13 @@ namespace EnipConfigurator
             SuspendLayout();
 
             AlgorithmGroup group = (AlgorithmGroup)nodeIndex;
-            // The name is used as it stands: this is true for groups other than Energy and
-            // Discrete. Columns 5 to 8 and 12 to 14 are shown only then.
-            bool isEnergy = group != AlgorithmGroup.Energy && group != AlgorithmGroup.Discrete;
+            // This is true for groups other than Energy and Discrete, which have slow types.
+            // Columns 5 to 8 and 12 to 14 are shown only then.
+            bool hasSlowTypes = group != AlgorithmGroup.Energy && group != AlgorithmGroup.Discrete;
             bool isNotDiscrete = group != AlgorithmGroup.Discrete;
             bool isNone = group == AlgorithmGroup.None;
 
-            SetColumnVisibility(new int[] { 5, 6, 7, 8, 12, 13, 14 }, isEnergy);
+            SetColumnVisibility(new int[] { 5, 6, 7, 8, 12, 13, 14 }, hasSlowTypes);
             SetColumnVisibility(new int[] { 4 }, isNotDiscrete);
 
             PopulateAlgorithmDataGridView();
@@ -655,11 +655,11 @@ namespace EnipConfigurator
 
             chbTypeFastAperture.Enabled = chbTypeFast.Checked & isNotDiscrete && !isNone;
             chbTypeFastTimeStamp.Enabled = chbTypeFast.Checked && !isNone;
-            chbTypeSlow.Enabled = isEnergy;
-            chbTypeFixedSlow.Enabled = isEnergy;
-            pColor2.Visible = isEnergy;
-            pColor4.Visible = isEnergy;
-            chbTypeSlowAperture.Enabled = isEnergy && chbTypeSlow.Checked && !isNone;
+            chbTypeSlow.Enabled = hasSlowTypes;
+            chbTypeFixedSlow.Enabled = hasSlowTypes;
+            pColor2.Visible = hasSlowTypes;
+            pColor4.Visible = hasSlowTypes;
+            chbTypeSlowAperture.Enabled = hasSlowTypes && chbTypeSlow.Checked && !isNone;
             chbTypeSlowTimeStamp.Enabled = chbTypeSlowAperture.Enabled;
             
             CheckAddressUniqueness();
@@ -1143,12 +1143,12 @@ namespace EnipConfigurator
             // The combo box lists every client except the current one. Indexes at or after the
             // current client therefore shift by one. Example: current client 1, combo index 1 →
             // client 2.
-            int targetClientIndex = cmbClientToCopy.SelectedIndex < clientIndex ? cmbClientToCopy.SelectedIndex : cmbClientToCopy.SelectedIndex + 1;
+            int sourceClientIndex = cmbClientToCopy.SelectedIndex < clientIndex ? cmbClientToCopy.SelectedIndex : cmbClientToCopy.SelectedIndex + 1;
 
             // Going by the code, the currently selected client receives the copy, and the client
             // picked in the combo box is the source.
             ClientAlgorithmSettings targetCas = _extraSettings.ClientAlgorithmSettings[clientIndex];
-            ClientAlgorithmSettings sourceCas = _extraSettings.ClientAlgorithmSettings[targetClientIndex];
+            ClientAlgorithmSettings sourceCas = _extraSettings.ClientAlgorithmSettings[sourceClientIndex];
 
             // The copy walks the target's length, so the source must have at least as many
             // settings.
@@ -1468,17 +1468,17 @@ namespace EnipConfigurator
             // Going by the code, under command 100 (parent index 0) the lists show settings
             // outside the Energy group. Under command 101 they show only Energy settings, and the
             // slow panel is collapsed.
-            bool isEnergy = node.Parent.Index == 0;
-            bool isNotEnergy = node.Parent.Index == 1;
+            bool isCommand100 = node.Parent.Index == 0;
+            bool isCommand101 = node.Parent.Index == 1;
             int clientIndex = node.Parent.Parent.Index;
             // Command 101 bits follow the six command 100 bits. Example: its second leaf is bit 7.
-            int bitIndex = node.Index + (isNotEnergy ? 6 : 0);
+            int bitIndex = node.Index + (isCommand101 ? 6 : 0);
 
             ClientAlgorithmSettings cas = _extraSettings.ClientAlgorithmSettings[clientIndex];
 
             scFastSlow.Visible = true;
 
-            scFastSlow.Panel2Collapsed = isNotEnergy;
+            scFastSlow.Panel2Collapsed = isCommand101;
 
             lvFast.BeginUpdate();
             lvSlow.BeginUpdate();
@@ -1494,7 +1494,7 @@ namespace EnipConfigurator
             for (int i = 0; i < cas.Length; i++)
             {
                 AlgorithmSetting current = cas[i];
-                if (current != null && ((isEnergy && current.AlgorithmGroup != AlgorithmGroup.Energy) || (isNotEnergy && current.AlgorithmGroup == AlgorithmGroup.Energy)))
+                if (current != null && ((isCommand100 && current.AlgorithmGroup != AlgorithmGroup.Energy) || (isCommand101 && current.AlgorithmGroup == AlgorithmGroup.Energy)))
                 {
                     // The second column keeps the setting's index in the client list.
                     // listView_ItemChecked parses it back to find the setting.
@@ -1550,9 +1550,9 @@ namespace EnipConfigurator
                 node = node.Nodes[0];
             }
 
-            bool isNotEnergy = node.Parent.Index == 1;
+            bool isCommand101 = node.Parent.Index == 1;
             int clientIndex = node.Parent.Parent.Index;
-            int bitIndex = node.Index + (isNotEnergy ? 6 : 0);
+            int bitIndex = node.Index + (isCommand101 ? 6 : 0);
             int index = int.Parse(e.Item.SubItems[1].Text);
 
             _extraSettings.ClientAlgorithmSettings[clientIndex][index].BitSettings[bitIndex].Value = e.Item.Checked;
