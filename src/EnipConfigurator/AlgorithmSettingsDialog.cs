@@ -242,10 +242,10 @@ namespace EnipConfigurator
             dgvAlgorithms.CellValidated -= new DataGridViewCellEventHandler(dataGridView_CellValidated);
             dgvAlgorithms.Rows.Clear();
             TreeNode node = tvAlgorithms.SelectedNode;
-            // A root node stands for the client's general view, mapped to group 4. A child node's
-            // index is its group number, taken from AlgorithmGroupNames.
+            // A root node stands for the client's general view, mapped to AlgorithmGroup.None (all
+            // groups). A child node's index is its group number, taken from AlgorithmGroupNames.
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             if (groupIndex == -1)
             {
@@ -334,7 +334,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             if (groupIndex == -1)
             {
@@ -466,7 +466,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
             if (groupIndex == -1)
             {
                 return 1;
@@ -531,7 +531,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
             if (groupIndex == -1)
             {
                 return;
@@ -620,8 +620,8 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            // Index 4 again stands for the client's general view.
-            int nodeIndex = node.Level == 0 ? 4 : node.Index;
+            // AlgorithmGroup.None again stands for the client's general view.
+            int nodeIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             rbFloat.Checked = _extraSettings.ClientAlgorithmSettings[clientIndex].UseFloat;
             rbShort.Checked = !rbFloat.Checked;
@@ -670,7 +670,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             if (clientIndex != -1 && groupIndex != -1)
             {
@@ -1093,7 +1093,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
             int columnIndex = dgvAlgorithms.SelectedCells[0].ColumnIndex;
             AlgorithmSetting[,] settings = _extraSettings.ClientAlgorithmSettings[clientIndex].GetSettingsByGroup(groupIndex);
             // This maps a column to a settings row: columns below 5 give 0, below 9 give 1, below
@@ -1174,7 +1174,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             CheckBox chb = sender as CheckBox;
             ClientAlgorithmSettings cas = _extraSettings.ClientAlgorithmSettings[clientIndex];
