@@ -80,7 +80,7 @@ namespace EnipConfigurator
 									  firstHarmonicsColumn = new DataGridViewTextBoxColumn(),
 									  discretesColumn = new DataGridViewTextBoxColumn();
 
-			DataGridViewRow firstHarmonicsTemplate = new DataGridViewRow();
+			DataGridViewRow deviceRow = new DataGridViewRow();
 
 			measurementColumn.HeaderText = @"Физическая величина";
 			firstHarmonicsColumn.HeaderText = measurementColumn.HeaderText;
@@ -97,8 +97,8 @@ namespace EnipConfigurator
 			// This hidden first row stores the Enip object for each device column (see
 			// GetColumnIndex), so measurement values start at row 1 while the other two grids
 			// start at row 0.
-			firstHarmonicsTemplate.Visible = false;
-			this.dgvMeasurements.Rows.Add(firstHarmonicsTemplate);
+			deviceRow.Visible = false;
+			this.dgvMeasurements.Rows.Add(deviceRow);
 
 			MeasurementData defaultMeasurementData = new MeasurementData();
 
