@@ -242,10 +242,10 @@ namespace EnipConfigurator
             dgvAlgorithms.CellValidated -= new DataGridViewCellEventHandler(dataGridView_CellValidated);
             dgvAlgorithms.Rows.Clear();
             TreeNode node = tvAlgorithms.SelectedNode;
-            // A root node stands for the client's general view, mapped to group 4. A child node's
-            // index is its group number, taken from AlgorithmGroupNames.
+            // A root node stands for the client's general view, mapped to AlgorithmGroup.None (all
+            // groups). A child node's index is its group number, taken from AlgorithmGroupNames.
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             if (groupIndex == -1)
             {
@@ -334,7 +334,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             if (groupIndex == -1)
             {
@@ -466,7 +466,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
             if (groupIndex == -1)
             {
                 return 1;
@@ -531,7 +531,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
             if (groupIndex == -1)
             {
                 return;
@@ -620,8 +620,8 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            // Index 4 again stands for the client's general view.
-            int nodeIndex = node.Level == 0 ? 4 : node.Index;
+            // AlgorithmGroup.None again stands for the client's general view.
+            int nodeIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             rbFloat.Checked = _extraSettings.ClientAlgorithmSettings[clientIndex].UseFloat;
             rbShort.Checked = !rbFloat.Checked;
@@ -639,13 +639,13 @@ namespace EnipConfigurator
             SuspendLayout();
 
             AlgorithmGroup group = (AlgorithmGroup)nodeIndex;
-            // The name is used as it stands: this is true for groups other than Energy and
-            // Discrete. Columns 5 to 8 and 12 to 14 are shown only then.
-            bool isEnergy = group != AlgorithmGroup.Energy && group != AlgorithmGroup.Discrete;
+            // This is true for groups other than Energy and Discrete, which have slow types.
+            // Columns 5 to 8 and 12 to 14 are shown only then.
+            bool hasSlowTypes = group != AlgorithmGroup.Energy && group != AlgorithmGroup.Discrete;
             bool isNotDiscrete = group != AlgorithmGroup.Discrete;
             bool isNone = group == AlgorithmGroup.None;
 
-            SetColumnVisibility(new int[] { 5, 6, 7, 8, 12, 13, 14 }, isEnergy);
+            SetColumnVisibility(new int[] { 5, 6, 7, 8, 12, 13, 14 }, hasSlowTypes);
             SetColumnVisibility(new int[] { 4 }, isNotDiscrete);
 
             PopulateAlgorithmDataGridView();
@@ -655,11 +655,11 @@ namespace EnipConfigurator
 
             chbTypeFastAperture.Enabled = chbTypeFast.Checked & isNotDiscrete && !isNone;
             chbTypeFastTimeStamp.Enabled = chbTypeFast.Checked && !isNone;
-            chbTypeSlow.Enabled = isEnergy;
-            chbTypeFixedSlow.Enabled = isEnergy;
-            pColor2.Visible = isEnergy;
-            pColor4.Visible = isEnergy;
-            chbTypeSlowAperture.Enabled = isEnergy && chbTypeSlow.Checked && !isNone;
+            chbTypeSlow.Enabled = hasSlowTypes;
+            chbTypeFixedSlow.Enabled = hasSlowTypes;
+            pColor2.Visible = hasSlowTypes;
+            pColor4.Visible = hasSlowTypes;
+            chbTypeSlowAperture.Enabled = hasSlowTypes && chbTypeSlow.Checked && !isNone;
             chbTypeSlowTimeStamp.Enabled = chbTypeSlowAperture.Enabled;
             
             CheckAddressUniqueness();
@@ -670,7 +670,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             if (clientIndex != -1 && groupIndex != -1)
             {
@@ -1093,7 +1093,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
             int columnIndex = dgvAlgorithms.SelectedCells[0].ColumnIndex;
             AlgorithmSetting[,] settings = _extraSettings.ClientAlgorithmSettings[clientIndex].GetSettingsByGroup(groupIndex);
             // This maps a column to a settings row: columns below 5 give 0, below 9 give 1, below
@@ -1143,12 +1143,12 @@ namespace EnipConfigurator
             // The combo box lists every client except the current one. Indexes at or after the
             // current client therefore shift by one. Example: current client 1, combo index 1 →
             // client 2.
-            int targetClientIndex = cmbClientToCopy.SelectedIndex < clientIndex ? cmbClientToCopy.SelectedIndex : cmbClientToCopy.SelectedIndex + 1;
+            int sourceClientIndex = cmbClientToCopy.SelectedIndex < clientIndex ? cmbClientToCopy.SelectedIndex : cmbClientToCopy.SelectedIndex + 1;
 
             // Going by the code, the currently selected client receives the copy, and the client
             // picked in the combo box is the source.
             ClientAlgorithmSettings targetCas = _extraSettings.ClientAlgorithmSettings[clientIndex];
-            ClientAlgorithmSettings sourceCas = _extraSettings.ClientAlgorithmSettings[targetClientIndex];
+            ClientAlgorithmSettings sourceCas = _extraSettings.ClientAlgorithmSettings[sourceClientIndex];
 
             // The copy walks the target's length, so the source must have at least as many
             // settings.
@@ -1174,7 +1174,7 @@ namespace EnipConfigurator
         {
             TreeNode node = tvAlgorithms.SelectedNode;
             int clientIndex = node.Level == 0 ? node.Index : node.Parent.Index;
-            int groupIndex = node.Level == 0 ? 4 : node.Index;
+            int groupIndex = node.Level == 0 ? (int)AlgorithmGroup.None : node.Index;
 
             CheckBox chb = sender as CheckBox;
             ClientAlgorithmSettings cas = _extraSettings.ClientAlgorithmSettings[clientIndex];
@@ -1468,17 +1468,17 @@ namespace EnipConfigurator
             // Going by the code, under command 100 (parent index 0) the lists show settings
             // outside the Energy group. Under command 101 they show only Energy settings, and the
             // slow panel is collapsed.
-            bool isEnergy = node.Parent.Index == 0;
-            bool isNotEnergy = node.Parent.Index == 1;
+            bool isCommand100 = node.Parent.Index == 0;
+            bool isCommand101 = node.Parent.Index == 1;
             int clientIndex = node.Parent.Parent.Index;
             // Command 101 bits follow the six command 100 bits. Example: its second leaf is bit 7.
-            int bitIndex = node.Index + (isNotEnergy ? 6 : 0);
+            int bitIndex = node.Index + (isCommand101 ? 6 : 0);
 
             ClientAlgorithmSettings cas = _extraSettings.ClientAlgorithmSettings[clientIndex];
 
             scFastSlow.Visible = true;
 
-            scFastSlow.Panel2Collapsed = isNotEnergy;
+            scFastSlow.Panel2Collapsed = isCommand101;
 
             lvFast.BeginUpdate();
             lvSlow.BeginUpdate();
@@ -1494,7 +1494,7 @@ namespace EnipConfigurator
             for (int i = 0; i < cas.Length; i++)
             {
                 AlgorithmSetting current = cas[i];
-                if (current != null && ((isEnergy && current.AlgorithmGroup != AlgorithmGroup.Energy) || (isNotEnergy && current.AlgorithmGroup == AlgorithmGroup.Energy)))
+                if (current != null && ((isCommand100 && current.AlgorithmGroup != AlgorithmGroup.Energy) || (isCommand101 && current.AlgorithmGroup == AlgorithmGroup.Energy)))
                 {
                     // The second column keeps the setting's index in the client list.
                     // listView_ItemChecked parses it back to find the setting.
@@ -1550,9 +1550,9 @@ namespace EnipConfigurator
                 node = node.Nodes[0];
             }
 
-            bool isNotEnergy = node.Parent.Index == 1;
+            bool isCommand101 = node.Parent.Index == 1;
             int clientIndex = node.Parent.Parent.Index;
-            int bitIndex = node.Index + (isNotEnergy ? 6 : 0);
+            int bitIndex = node.Index + (isCommand101 ? 6 : 0);
             int index = int.Parse(e.Item.SubItems[1].Text);
 
             _extraSettings.ClientAlgorithmSettings[clientIndex][index].BitSettings[bitIndex].Value = e.Item.Checked;

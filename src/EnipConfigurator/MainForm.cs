@@ -11,8 +11,6 @@ using static Ied.Protocol;
 using SolvoZa;
 using UsbHid;
 
-using SolvoZa;
-
 namespace EnipConfigurator
 {
 	public partial class MainForm : Form
@@ -43,7 +41,7 @@ namespace EnipConfigurator
 		{
 			this.InitializeComponent();
 
-			Hid.RegisterDeviceNotification(this as Form);
+			Hid.RegisterDeviceNotification(this);
 
 			treeNodeLabelEditCancel = true;
 
@@ -82,7 +80,7 @@ namespace EnipConfigurator
 									  firstHarmonicsColumn = new DataGridViewTextBoxColumn(),
 									  discretesColumn = new DataGridViewTextBoxColumn();
 
-			DataGridViewRow firstHarmonicsTemplate = new DataGridViewRow();
+			DataGridViewRow deviceRow = new DataGridViewRow();
 
 			measurementColumn.HeaderText = @"Физическая величина";
 			firstHarmonicsColumn.HeaderText = measurementColumn.HeaderText;
@@ -99,8 +97,8 @@ namespace EnipConfigurator
 			// This hidden first row stores the Enip object for each device column (see
 			// GetColumnIndex), so measurement values start at row 1 while the other two grids
 			// start at row 0.
-			firstHarmonicsTemplate.Visible = false;
-			this.dgvMeasurements.Rows.Add(firstHarmonicsTemplate);
+			deviceRow.Visible = false;
+			this.dgvMeasurements.Rows.Add(deviceRow);
 
 			MeasurementData defaultMeasurementData = new MeasurementData();
 
